@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// This callback receives a KeyCode that was rejected during binding.
+/// </summary>
+public delegate void BindingInvalidKey (KeyCode key);

@@ -1,0 +1,33 @@
+class Constants
+{
+	public Constants ()
+	{
+	}
+	
+	public const string DEFAULT_LANGUAGE = "it_IT";
+	
+	public const string CAMERA_TAG = "Camera";
+	
+	public const string XML_PATH = "Assets/XML/";
+	/// <summary>
+	/// Same folder that GUILibrary loads from.
+	/// </summary>
+	public const string RESOURCE_IMAGE_PATH = "Textures/GUI/";
+	
+	public const string PORTAL_TAG_NODE = "PortalNode";
+	public const string PORTAL_TAG_LINK = "PortalLink";
+	
+	public const string EVENT_CHANGE = "EVENT_CHANGE";
+	public const string EVENT_DESTROY = "EVENT_DESTROY";
+	
+	/// <summary>
+	/// These must match the names Sprite dispatches.
+	/// </summary>
+	public const string EVENT_MOUSE_DOWN = "MOUSE_DOWN";
+	public const string EVENT_MOUSE_UP = "MOUSE_UP";
+	public const string EVENT_MOUSE_PRESS = "MOUSE_PRESS";
+	
+	public const string VARVALUE_MOVESTATUS_LOCKED = "locked";
+	
+	
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GUIManagerStage : GUIManager {
+
+	public GUIManagerStage () {
+	}
+
+
+}

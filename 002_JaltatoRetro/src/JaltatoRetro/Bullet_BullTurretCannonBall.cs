@@ -1,0 +1,51 @@
+using UnityEngine;
+using telvaTro.Processes;
+using telvaTro.Factories;
+
+namespace JaltatoRetro{
+    /// <summary>
+    /// Beam Bullet class
+    /// </summary>
+    public class Bullet_BullTurretCannonBall: Bullet_BeamTurretCannonBall{
+        protected Transform _spike;
+        
+        /// <summary>
+        /// Creates a new bullet
+        /// </summary>
+        public Bullet_BullTurretCannonBall()
+        :base() {
+            
+        }
+
+        /// <summary>
+        /// Initialize this instance.
+        /// </summary>
+        public override void Initialize(){
+            // base.Initialize is not called here, so no collider is created and originalScale and
+            // mobile are not set by Initialize.
+            CreateGameObjects();
+
+        }
+
+        
+        /// <summary>
+        /// Create all gameobjects for the bullet
+        /// </summary>
+        protected override void CreateGameObjects(){    
+            
+            CreateGameObjectFromSinglePrefab("bullet_bio_spike");                        
+        }
+        
+        /// <summary>
+        /// Releases this bullet from activity
+        /// </summary>
+        public override void ReleaseBullet(){
+            BulletFactory.Self.ReleaseBullet<Bullet_BullTurretCannonBall>(this);
+        }
+        
+        protected override void Move(){
+            base.Move();
+        }
+
+    }
+}

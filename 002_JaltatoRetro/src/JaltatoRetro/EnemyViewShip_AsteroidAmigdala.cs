@@ -1,0 +1,60 @@
+using UnityEngine;
+using System;
+
+namespace JaltatoRetro
+{
+	/// <summary>
+	/// Weaponless asteroid with a random starting orientation and a slow random tumble.
+	/// </summary>
+	public class EnemyViewShip_AsteroidAmigdala : EnemyViewShip
+	{
+		protected Transform _coreGo;
+		
+		protected float rotSpeedX;
+		protected float rotSpeedY;
+		protected float rotSpeedZ;
+
+		protected override void PreSetUpLogic()
+		{
+			base.PreSetUpLogic();
+			
+			// disable weapons
+			_canUseWeapon = false;
+		}
+
+		protected override void SetUpLogic()
+		{
+			base.SetUpLogic();
+
+			this._coreGo = this._shipGameObject.transform.FindChild("shipPartsContainer");
+			this._coreGo.transform.localRotation = Quaternion.Euler(	(float)UnityEngine.Random.Range(0, 360),
+			                                                       		(float)UnityEngine.Random.Range(0, 360),
+			                                                       		(float)UnityEngine.Random.Range(0, 360));
+
+            // Integer Range excludes the max, so each speed is a whole number from -10 to 9
+            // degrees per second.
+            this.rotSpeedX = (float)UnityEngine.Random.Range(-10, 10);
+            this.rotSpeedY = (float)UnityEngine.Random.Range(-10, 10);
+            this.rotSpeedZ = (float)UnityEngine.Random.Range(-10, 10);
+            
+			// Removes the mesh collider that came with the prefab.
+			UnityEngine.Object.Destroy(_shipGameObject.GetComponent<MeshCollider>());
+		}
+		
+		public override void Update()
+		{
+			base.Update();
+
+			if (this._coreGo == null)
+			{
+				return;
+			}
+			// The tumble runs only while the asteroid is on screen.
+			if (!this._isOnScreen)
+			{
+				return;
+			}
+			this._coreGo.transform.Rotate(this.rotSpeedX * Time.deltaTime, this.rotSpeedY * Time.deltaTime, this.rotSpeedZ * Time.deltaTime);
+		}
+	}
+}

@@ -1,0 +1,12 @@
+using telvaTro.Scene;
+using telvaTro.Serialization;   
+using UnityEngine;
+
+namespace JaltatoRetro
+{
+    /// <summary>
+    /// Uses base view behaviour only; needed so that lookup by name finds a view class.
+    /// </summary>
+    public class EnemyViewShip_WaspEnemy : EnemyViewShip
+    {}
+}

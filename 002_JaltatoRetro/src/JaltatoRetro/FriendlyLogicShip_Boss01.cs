@@ -1,0 +1,18 @@
+using UnityEngine;
+
+namespace JaltatoRetro
+{
+	/// <summary>
+	/// Friendly type whose Update only calls the base Update.
+	/// </summary>
+	public class FriendlyLogicShip_Boss01 : FriendlyLogicShip
+	{
+		//--------------
+		// Unity methods
+		//--------------
+		public override void Update()
+		{
+				base.Update();
+		}
+	}
+}

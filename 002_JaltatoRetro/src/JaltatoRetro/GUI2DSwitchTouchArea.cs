@@ -1,0 +1,70 @@
+using UnityEngine;
+
+namespace JaltatoRetro {
+	/// <summary>
+	/// Fire button. While held, the sprite swaps to the rollover, and IsPressed reports the held
+	/// state for polling.
+	/// </summary>
+	public class GUI2DSwitchTouchArea : GUI2DTouchArea {
+		
+		protected bool _pressed;
+		protected Sprite _base;
+		protected Sprite _rollover;
+		
+		public GUI2DSwitchTouchArea(Rect rect) : base (rect) {
+			_base = new Sprite();
+			_base.MainTexture = ResourcesManager.Self.LoadGUITexture("firebutton");
+			_base.CenterX = _base.MainTexture.width/2;
+			_base.CenterY = _base.MainTexture.height/2;
+			
+			
+			_rollover = new Sprite();
+			_rollover.MainTexture = ResourcesManager.Self.LoadGUITexture("firebuttonbg");
+			_rollover.CenterX = _rollover.MainTexture.width/2;
+			_rollover.CenterY = _rollover.MainTexture.height/2;
+			
+			// Placed at a fixed spot near the bottom left, whatever the touch rect.
+			_rollover.X = _base.X = 230;
+			_rollover.Y = _base.Y = Screen.height - 100;
+			
+			_rollover.Visible = false;
+		}
+		
+		public bool IsPressed {
+			get { return _pressed; }
+		}
+
+        public override void Update() {
+            base.Update();
+		}
+		
+		public override void Down(Vector2 position)
+		{
+			base.Down(position);
+			
+            _pressed = true;
+			
+			_base.Visible= false;
+			_rollover.Visible = true;
+		}
+
+        public override void Up(Vector2 position) {
+            base.Up(position);
+
+            _pressed = false;
+			_rollover.Visible = false;
+			_base.Visible= true;
+        }
+
+        public override void Pressed(Vector2 position) {
+            base.Pressed(position);
+		}
+		
+		public override void Destroy ()
+		{
+			base.Destroy ();
+			_base.Destroy(); _rollover.Destroy();
+		}
+		
+	}
+}

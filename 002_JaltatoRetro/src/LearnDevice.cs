@@ -1,0 +1,6 @@
+/// <summary>
+/// Says which kind of device is being learned from.
+/// </summary>
+public enum LearnDevice {
+	keyboard, controller
+}

@@ -1,0 +1,28 @@
+using System;
+
+namespace LitJson
+{
+    /// <summary>
+    /// Token kinds reported while reading JSON.
+    /// </summary>
+    public enum JsonToken
+    {
+        None,
+
+        ObjectStart,
+        PropertyName,
+        ObjectEnd,
+
+        ArrayStart,
+        ArrayEnd,
+
+        Int,
+        Long,
+        Double,
+
+        String,
+
+        Boolean,
+        Null
+    }
+}

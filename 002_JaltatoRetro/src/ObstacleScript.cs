@@ -1,0 +1,11 @@
+using UnityEngine;
+
+using JaltatoRetro;
+
+/// <summary>
+/// Marker component with no behaviour of its own.
+/// </summary>
+public class ObstacleScript : MonoBehaviour
+{
+	
+}

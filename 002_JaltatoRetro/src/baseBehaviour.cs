@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Common base for the project's MonoBehaviours.
+/// </summary>
+public class BaseBehaviour : MonoBehaviour {
+	public BaseBehaviour () {
+	}
+}
