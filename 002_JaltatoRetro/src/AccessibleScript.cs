@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using telvaTro.MVCScript;
-using telvaTro.Macromedia;
 using telvaTro.Accessibiliy;
 
 // Accessible script

@@ -1,12 +1,5 @@
 using UnityEngine;
 
-public enum LogMode{
-	info,
-	debug,
-	warning,
-	error
-}
-
 public class EvilLogger : MonoBehaviour
 {
 	protected GenericLogger[] loggers;

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using telvaTro.Logging;
 using telvaTro.Events;
 using telvaTro.Inputs;
 

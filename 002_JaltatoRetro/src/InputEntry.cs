@@ -1,14 +1,5 @@
 using UnityEngine;
 
-public enum LearningPass{
-	learnKey,
-	learnControllerButton,
-	learnAxis,
-	learnProgressive,
-	learningAborted,
-	learningEnded
-}
-
 public class InputEntry{
 	
 	public string ID;

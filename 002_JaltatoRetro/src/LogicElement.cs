@@ -5,8 +5,6 @@
 using UnityEngine;
 using System.Xml.Serialization;
 using telvaTro.States;
-using telvaTro.Utils;
-using telvaTro.Utils.Layers;
 
 /// <summary>
 /// Logic element Class

@@ -10,8 +10,6 @@ using UnityEngine;
 using System.Xml.Serialization;
 using System.Collections.Generic;
 using telvaTro.States;
-using telvaTro.Utils;
-using telvaTro.Utils.Layers;
 using telvaTro.MVCScript;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using JaltatoRetro;
-using telvaTro.ParticleSystem;
 
 /// <summary>
 /// Minimap marker for one ship or power-up; it also draws the off-screen arrow and the on-screen

@@ -7,7 +7,6 @@ using telvaTro.Processes;
 using telvaTro.XMLScript;
 using telvaTro.Services;
 using JaltatoRetro;
-using telvaTro.Display;
 
 /**
 * Initializer class.

@@ -10,8 +10,6 @@ using System;
 using UnityEngine;
 using System.Xml.Serialization;
 using telvaTro.States;
-using telvaTro.Utils;
-using telvaTro.Utils.Layers;
 using telvaTro.MVCScript;
 
 /// <summary>

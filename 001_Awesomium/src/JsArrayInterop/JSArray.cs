@@ -63,7 +63,7 @@ namespace JsArrayInterop { internal class JsValueMarshaller {
 
     /// <summary>
     /// A null values array throws NullReferenceException at values.Length before any native call,
-    /// and a null element throws when uu() is called on it. An empty array sends a zero-length
+    /// and a null element throws when GetHandle() is called on it. An empty array sends a zero-length
     /// handle array with size 0. The returned pointer is the library's new array; DestroyArray is
     /// the shown way to release it.
     /// </summary>
@@ -71,9 +71,9 @@ namespace JsArrayInterop { internal class JsValueMarshaller {
         var handles = new IntPtr[values.Length];
         var index = 0;
                 foreach (var value in values) {
-                    // Position i in handles takes whatever uu() returns for values[i], so the
+                    // Position i in handles takes whatever GetHandle() returns for values[i], so the
                     // native array keeps the managed order.
-                    handles[index] = value.uu();
+                    handles[index] = value.GetHandle();
                     ++index;
                 }
 

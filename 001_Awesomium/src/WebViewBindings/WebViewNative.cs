@@ -6,9 +6,9 @@ using Awesomium.Mono;
 using System.ComponentModel;
 using b;
 using WebViewEvents;
-using i;
-using n;
-using r;
+using Native;
+using JsArrayInterop;
+using Startup;
 
 namespace WebViewBindings
 {
@@ -384,7 +384,7 @@ namespace WebViewBindings
 		static WebViewNative()
 		{
 			// Runs before anything else in the type, so it precedes the first native call.
-			CoreInitializer.afa();
+			CoreInitializer.Initialize();
 			listeners = new WebViewListenerMap();
 			beginNavigationCallback = new BeginNavigationCallback(HandleBeginNavigation);
 			beginLoadingCallback = new BeginLoadingCallback(HandleBeginLoading);
@@ -422,7 +422,7 @@ namespace WebViewBindings
 		/// </summary>
 		public WebViewNative()
 		{
-			CoreInitializer.afa();
+			CoreInitializer.Initialize();
 		}
 
 		/// <summary>
@@ -583,28 +583,28 @@ namespace WebViewBindings
 			NativeString nativeFrameName = new NativeString(frameName);
 			NativeString nativeUsername = new NativeString(username);
 			NativeString nativePassword = new NativeString(password);
-			AweWebViewLoadUrl(instance, nativeUrl.pz(), nativeFrameName.pz(), nativeUsername.pz(), nativePassword.pz());
+			AweWebViewLoadUrl(instance, nativeUrl.GetHandle(), nativeFrameName.GetHandle(), nativeUsername.GetHandle(), nativePassword.GetHandle());
 		}
 
 		public static void LoadHtml(IntPtr instance, string html, string frameName)
 		{
 			NativeString nativeHtml = new NativeString(html);
 			NativeString nativeFrameName = new NativeString(frameName);
-			AweWebViewLoadHtml(instance, nativeHtml.pz(), nativeFrameName.pz());
+			AweWebViewLoadHtml(instance, nativeHtml.GetHandle(), nativeFrameName.GetHandle());
 		}
 
 		public static void LoadFile(IntPtr instance, string file, string frameName)
 		{
 			NativeString nativeFile = new NativeString(file);
 			NativeString nativeFrameName = new NativeString(frameName);
-			AweWebViewLoadFile(instance, nativeFile.pz(), nativeFrameName.pz());
+			AweWebViewLoadFile(instance, nativeFile.GetHandle(), nativeFrameName.GetHandle());
 		}
 
 		public static void ExecuteJavascript(IntPtr instance, string javascript, string frameName)
 		{
 			NativeString nativeJavascript = new NativeString(javascript);
 			NativeString nativeFrameName = new NativeString(frameName);
-			AweWebViewExecuteJavascript(instance, nativeJavascript.pz(), nativeFrameName.pz());
+			AweWebViewExecuteJavascript(instance, nativeJavascript.GetHandle(), nativeFrameName.GetHandle());
 		}
 
 		/// <summary>
@@ -615,45 +615,45 @@ namespace WebViewBindings
 		{
 			NativeString nativeJavascript = new NativeString(javascript);
 			NativeString nativeFrameName = new NativeString(frameName);
-			IntPtr result = AweWebViewExecuteJavascriptWithResult(instance, nativeJavascript.pz(), nativeFrameName.pz(), timeoutMs);
+			IntPtr result = AweWebViewExecuteJavascriptWithResult(instance, nativeJavascript.GetHandle(), nativeFrameName.GetHandle(), timeoutMs);
 			JSValue value = new JSValue(result);
 			value.ub = true;
 			return value;
 		}
 
 		/// <summary>
-		/// The arguments are marshalled first and freed through acr after the call, so the native
+		/// The arguments are marshalled first and freed through DestroyArray after the call, so the native
 		/// side sees them only for the length of this call.
 		/// </summary>
 		public static void CallJavascriptFunction(IntPtr instance, string objectName, string function, string frameName, params JSValue[] arguments)
 		{
-			IntPtr nativeArguments = JsValueMarshaller.acq(arguments);
+			IntPtr nativeArguments = JsValueMarshaller.ToNativeArray(arguments);
 			NativeString nativeObjectName = new NativeString(objectName);
 			NativeString nativeFunction = new NativeString(function);
 			NativeString nativeFrameName = new NativeString(frameName);
 			// The native parameter order is object, function, arguments, frame. This differs from
 			// the order of this method's own parameters.
-			AweWebViewCallJavascriptFunction(instance, nativeObjectName.pz(), nativeFunction.pz(), nativeArguments, nativeFrameName.pz());
-			JsValueMarshaller.acr(nativeArguments);
+			AweWebViewCallJavascriptFunction(instance, nativeObjectName.GetHandle(), nativeFunction.GetHandle(), nativeArguments, nativeFrameName.GetHandle());
+			JsValueMarshaller.DestroyArray(nativeArguments);
 		}
 
 		public static void CreateObject(IntPtr instance, string objectName)
 		{
 			NativeString nativeObjectName = new NativeString(objectName);
-			AweWebViewCreateObject(instance, nativeObjectName.pz());
+			AweWebViewCreateObject(instance, nativeObjectName.GetHandle());
 		}
 
 		public static void DestroyObject(IntPtr instance, string objectName)
 		{
 			NativeString nativeObjectName = new NativeString(objectName);
-			AweWebViewDestroyObject(instance, nativeObjectName.pz());
+			AweWebViewDestroyObject(instance, nativeObjectName.GetHandle());
 		}
 
 		public static void SetObjectProperty(IntPtr instance, string objectName, string propertyName, JSValue value)
 		{
 			NativeString nativeObjectName = new NativeString(objectName);
 			NativeString nativePropertyName = new NativeString(propertyName);
-			AweWebViewSetObjectProperty(instance, nativeObjectName.pz(), nativePropertyName.pz(), value.uu());
+			AweWebViewSetObjectProperty(instance, nativeObjectName.GetHandle(), nativePropertyName.GetHandle(), value.GetHandle());
 		}
 
 		/// <summary>
@@ -664,7 +664,7 @@ namespace WebViewBindings
 		{
 			NativeString nativeObjectName = new NativeString(objectName);
 			NativeString nativeCallbackName = new NativeString(callbackName);
-			AweWebViewSetObjectCallback(instance, nativeObjectName.pz(), nativeCallbackName.pz());
+			AweWebViewSetObjectCallback(instance, nativeObjectName.GetHandle(), nativeCallbackName.GetHandle());
 		}
 
 		/// <summary>
@@ -684,13 +684,13 @@ namespace WebViewBindings
 		public static void ChooseFile(IntPtr instance, string filePath)
 		{
 			NativeString nativeFilePath = new NativeString(filePath);
-			AweWebViewChooseFile(instance, nativeFilePath.pz());
+			AweWebViewChooseFile(instance, nativeFilePath.GetHandle());
 		}
 
 		public static void AddUrlFilter(IntPtr instance, string filter)
 		{
 			NativeString nativeFilter = new NativeString(filter);
-			AweWebViewAddUrlFilter(instance, nativeFilter.pz());
+			AweWebViewAddUrlFilter(instance, nativeFilter.GetHandle());
 		}
 
 		/// <summary>
@@ -705,20 +705,20 @@ namespace WebViewBindings
 			IntPtr[] values = new IntPtr[count];
 			for (int index = 0; index < count; index++)
 			{
-				// Each key and value gets its own native copy through pw. Every copy is released
+				// Each key and value gets its own native copy through Create. Every copy is released
 				// by the loop after the call.
-				keys[index] = NativeString.pw(fields.GetKey(index));
-				values[index] = NativeString.pw(fields.Get(index));
+				keys[index] = NativeString.Create(fields.GetKey(index));
+				values[index] = NativeString.Create(fields.Get(index));
 			}
 			// The count is cast to uint because that is the native parameter type. It is never
 			// negative, since it comes from Count.
-			AweWebViewSetHeaderDefinition(instance, nativeName.pz(), (uint)count, keys, values);
+			AweWebViewSetHeaderDefinition(instance, nativeName.GetHandle(), (uint)count, keys, values);
 			// Releasing waits until after the native call because the arrays hold raw pointers
 			// that the call reads.
 			for (int index = 0; index < count; index++)
 			{
-				NativeString.pv(keys[index]);
-				NativeString.pv(values[index]);
+				NativeString.Destroy(keys[index]);
+				NativeString.Destroy(values[index]);
 			}
 		}
 
@@ -726,19 +726,19 @@ namespace WebViewBindings
 		{
 			NativeString nativeRule = new NativeString(rule);
 			NativeString nativeName = new NativeString(name);
-			AweWebViewAddHeaderRewriteRule(instance, nativeRule.pz(), nativeName.pz());
+			AweWebViewAddHeaderRewriteRule(instance, nativeRule.GetHandle(), nativeName.GetHandle());
 		}
 
 		public static void RemoveHeaderRewriteRule(IntPtr instance, string rule)
 		{
 			NativeString nativeRule = new NativeString(rule);
-			AweWebViewRemoveHeaderRewriteRule(instance, nativeRule.pz());
+			AweWebViewRemoveHeaderRewriteRule(instance, nativeRule.GetHandle());
 		}
 
 		public static void RemoveHeaderRewriteRulesByDefinitionName(IntPtr instance, string name)
 		{
 			NativeString nativeName = new NativeString(name);
-			AweWebViewRemoveHeaderRewriteRulesByDefinitionName(instance, nativeName.pz());
+			AweWebViewRemoveHeaderRewriteRulesByDefinitionName(instance, nativeName.GetHandle());
 		}
 
 		/// <summary>
@@ -747,13 +747,13 @@ namespace WebViewBindings
 		public static void ShowFileChooser(IntPtr instance, string filePath)
 		{
 			NativeString nativeFilePath = new NativeString(filePath);
-			AweWebViewChooseFile(instance, nativeFilePath.pz());
+			AweWebViewChooseFile(instance, nativeFilePath.GetHandle());
 		}
 
 		public static void RequestScrollData(IntPtr instance, string frameName)
 		{
 			NativeString nativeFrameName = new NativeString(frameName);
-			AweWebViewRequestScrollData(instance, nativeFrameName.pz());
+			AweWebViewRequestScrollData(instance, nativeFrameName.GetHandle());
 		}
 
 		/// <summary>
@@ -763,26 +763,26 @@ namespace WebViewBindings
 		public static void Find(IntPtr instance, int requestId, string searchString, bool forward, bool caseSensitive, bool findNext)
 		{
 			NativeString nativeSearchString = new NativeString(searchString);
-			AweWebViewFind(instance, requestId, nativeSearchString.pz(), forward, caseSensitive, findNext);
+			AweWebViewFind(instance, requestId, nativeSearchString.GetHandle(), forward, caseSensitive, findNext);
 		}
 
 		public static void TranslatePage(IntPtr instance, string sourceLanguage, string targetLanguage)
 		{
 			NativeString nativeSourceLanguage = new NativeString(sourceLanguage);
 			NativeString nativeTargetLanguage = new NativeString(targetLanguage);
-			AweWebViewTranslatePage(instance, nativeSourceLanguage.pz(), nativeTargetLanguage.pz());
+			AweWebViewTranslatePage(instance, nativeSourceLanguage.GetHandle(), nativeTargetLanguage.GetHandle());
 		}
 
 		public static void SetImeComposition(IntPtr instance, string inputString, int cursorPosition, int targetStart, int targetEnd)
 		{
 			NativeString nativeInputString = new NativeString(inputString);
-			AweWebViewSetImeComposition(instance, nativeInputString.pz(), cursorPosition, targetStart, targetEnd);
+			AweWebViewSetImeComposition(instance, nativeInputString.GetHandle(), cursorPosition, targetStart, targetEnd);
 		}
 
 		public static void ConfirmImeComposition(IntPtr instance, string inputString)
 		{
 			NativeString nativeInputString = new NativeString(inputString);
-			AweWebViewConfirmImeComposition(instance, nativeInputString.pz());
+			AweWebViewConfirmImeComposition(instance, nativeInputString.GetHandle());
 		}
 
 		/// <summary>
@@ -792,7 +792,7 @@ namespace WebViewBindings
 		{
 			NativeString nativeUsername = new NativeString(username);
 			NativeString nativePassword = new NativeString(password);
-			AweWebViewLogin(instance, requestId, nativeUsername.pz(), nativePassword.pz());
+			AweWebViewLogin(instance, requestId, nativeUsername.GetHandle(), nativePassword.GetHandle());
 		}
 
 		/// <summary>
@@ -802,7 +802,7 @@ namespace WebViewBindings
 		public static void CloseJavascriptDialog(IntPtr instance, int requestId, bool wasCancelled, string promptText)
 		{
 			NativeString nativePromptText = new NativeString(promptText);
-			AweWebViewCloseJavascriptDialog(instance, requestId, wasCancelled, nativePromptText.pz());
+			AweWebViewCloseJavascriptDialog(instance, requestId, wasCancelled, nativePromptText.GetHandle());
 		}
 
 		/// <summary>
@@ -829,11 +829,11 @@ namespace WebViewBindings
 		}
 
 		/// <summary>
-		/// The native URL pointer is converted with py, passing true.
+		/// The native URL pointer is converted with ReadAndRelease, passing true.
 		/// </summary>
 		public static string GetUrl(IntPtr instance)
 		{
-			return NativeString.py(AweWebViewGetUrl(instance), true);
+			return NativeString.ReadAndRelease(AweWebViewGetUrl(instance), true);
 		}
 
 		/// <summary>
@@ -847,7 +847,7 @@ namespace WebViewBindings
 			{
 				return;
 			}
-			BeginNavigationEventArgs args = new BeginNavigationEventArgs(NativeString.px(url), NativeString.px(frameName));
+			BeginNavigationEventArgs args = new BeginNavigationEventArgs(NativeString.Read(url), NativeString.Read(frameName));
 			listeners[caller].OnBeginNavigation(args);
 		}
 
@@ -857,7 +857,7 @@ namespace WebViewBindings
 			{
 				return;
 			}
-			BeginLoadingEventArgs args = new BeginLoadingEventArgs(NativeString.px(url), NativeString.px(frameName), statusCode, NativeString.px(mimeType));
+			BeginLoadingEventArgs args = new BeginLoadingEventArgs(NativeString.Read(url), NativeString.Read(frameName), statusCode, NativeString.Read(mimeType));
 			listeners[caller].OnBeginLoading(args);
 		}
 
@@ -876,8 +876,8 @@ namespace WebViewBindings
 			{
 				return;
 			}
-			JSValue[] values = JsValueMarshaller.acn(arguments);
-			JSCallbackEventArgs args = new JSCallbackEventArgs(NativeString.px(objectName), NativeString.px(callbackName), values);
+			JSValue[] values = JsValueMarshaller.ToValueArray(arguments);
+			JSCallbackEventArgs args = new JSCallbackEventArgs(NativeString.Read(objectName), NativeString.Read(callbackName), values);
 			listeners[caller].OnJSCallback(args);
 		}
 
@@ -887,7 +887,7 @@ namespace WebViewBindings
 			{
 				return;
 			}
-			ReceiveTitleEventArgs args = new ReceiveTitleEventArgs(NativeString.px(title), NativeString.px(frameName));
+			ReceiveTitleEventArgs args = new ReceiveTitleEventArgs(NativeString.Read(title), NativeString.Read(frameName));
 			listeners[caller].OnTitleReceived(args);
 		}
 
@@ -897,7 +897,7 @@ namespace WebViewBindings
 			{
 				return;
 			}
-			ChangeToolTipEventArgs args = new ChangeToolTipEventArgs(NativeString.px(tooltip));
+			ChangeToolTipEventArgs args = new ChangeToolTipEventArgs(NativeString.Read(tooltip));
 			listeners[caller].OnToolTipChanged(args);
 		}
 
@@ -931,7 +931,7 @@ namespace WebViewBindings
 			{
 				return;
 			}
-			UrlEventArgs args = new UrlEventArgs(NativeString.px(url));
+			UrlEventArgs args = new UrlEventArgs(NativeString.Read(url));
 			listeners[caller].OnTargetUrlChanged(args);
 		}
 
@@ -941,7 +941,7 @@ namespace WebViewBindings
 			{
 				return;
 			}
-			OpenExternalLinkEventArgs args = new OpenExternalLinkEventArgs(NativeString.px(url), NativeString.px(source));
+			OpenExternalLinkEventArgs args = new OpenExternalLinkEventArgs(NativeString.Read(url), NativeString.Read(source));
 			listeners[caller].OnOpenExternalLink(args);
 		}
 
@@ -951,7 +951,7 @@ namespace WebViewBindings
 			{
 				return;
 			}
-			UrlEventArgs args = new UrlEventArgs(NativeString.px(download));
+			UrlEventArgs args = new UrlEventArgs(NativeString.Read(download));
 			listeners[caller].OnDownload(args);
 		}
 
@@ -970,7 +970,7 @@ namespace WebViewBindings
 			{
 				return;
 			}
-			PluginCrashedEventArgs args = new PluginCrashedEventArgs(NativeString.px(pluginName));
+			PluginCrashedEventArgs args = new PluginCrashedEventArgs(NativeString.Read(pluginName));
 			listeners[caller].OnPluginCrashed(args);
 		}
 
@@ -990,7 +990,7 @@ namespace WebViewBindings
 			{
 				return;
 			}
-			GetPageContentsEventArgs args = new GetPageContentsEventArgs(NativeString.px(url), NativeString.px(contents));
+			GetPageContentsEventArgs args = new GetPageContentsEventArgs(NativeString.Read(url), NativeString.Read(contents));
 			listeners[caller].OnPageContentsReceived(args);
 		}
 
@@ -1009,7 +1009,7 @@ namespace WebViewBindings
 			{
 				return;
 			}
-			SelectLocalFilesEventArgs args = new SelectLocalFilesEventArgs(selectMultipleFiles, NativeString.px(title), NativeString.px(defaultPath));
+			SelectLocalFilesEventArgs args = new SelectLocalFilesEventArgs(selectMultipleFiles, NativeString.Read(title), NativeString.Read(defaultPath));
 			listeners[caller].OnSelectLocalFiles(args);
 		}
 
@@ -1029,7 +1029,7 @@ namespace WebViewBindings
 			{
 				return;
 			}
-			JSConsoleMessageEventArgs args = new JSConsoleMessageEventArgs(NativeString.px(message), lineNumber, NativeString.px(source));
+			JSConsoleMessageEventArgs args = new JSConsoleMessageEventArgs(NativeString.Read(message), lineNumber, NativeString.Read(source));
 			listeners[caller].OnJSConsoleMessageAdded(args);
 		}
 
@@ -1059,7 +1059,7 @@ namespace WebViewBindings
 			{
 				return;
 			}
-			ContextMenuEventArgs args = new ContextMenuEventArgs(mouseX, mouseY, type, mediaState, NativeString.px(linkUrl), NativeString.px(srcUrl), NativeString.px(pageUrl), NativeString.px(frameUrl), NativeString.px(selectionText), isEditable, editFlags);
+			ContextMenuEventArgs args = new ContextMenuEventArgs(mouseX, mouseY, type, mediaState, NativeString.Read(linkUrl), NativeString.Read(srcUrl), NativeString.Read(pageUrl), NativeString.Read(frameUrl), NativeString.Read(selectionText), isEditable, editFlags);
 			listeners[caller].OnContextMenu(args);
 		}
 
@@ -1069,7 +1069,7 @@ namespace WebViewBindings
 			{
 				return;
 			}
-			LoginRequestEventArgs args = new LoginRequestEventArgs(requestId, NativeString.px(requestUrl), isProxy, NativeString.px(hostAndPort), NativeString.px(scheme), NativeString.px(realm));
+			LoginRequestEventArgs args = new LoginRequestEventArgs(requestId, NativeString.Read(requestUrl), isProxy, NativeString.Read(hostAndPort), NativeString.Read(scheme), NativeString.Read(realm));
 			listeners[caller].OnLoginRequest(args);
 		}
 
@@ -1099,7 +1099,7 @@ namespace WebViewBindings
 			{
 				return;
 			}
-			JavascriptDialogEventArgs args = new JavascriptDialogEventArgs(requestId, dialogFlags, NativeString.px(message), NativeString.px(defaultPrompt), NativeString.px(frameUrl));
+			JavascriptDialogEventArgs args = new JavascriptDialogEventArgs(requestId, dialogFlags, NativeString.Read(message), NativeString.Read(defaultPrompt), NativeString.Read(frameUrl));
 			Uri frameUri = new Uri(args.FrameURL);
 			if (frameUri.Host.Contains("google") && !string.IsNullOrEmpty(args.Message) && args.Message.StartsWith("Grrr!"))
 			{
@@ -1139,7 +1139,7 @@ namespace WebViewBindings
 			{
 				return;
 			}
-			ResourceResponseEventArgs args = new ResourceResponseEventArgs(NativeString.px(url), statusCode, wasCached, requestTimeMs, responseTimeMs, expectedContentSize, NativeString.px(mimeType));
+			ResourceResponseEventArgs args = new ResourceResponseEventArgs(NativeString.Read(url), statusCode, wasCached, requestTimeMs, responseTimeMs, expectedContentSize, NativeString.Read(mimeType));
 			listeners[caller].OnResourceResponse(args);
 		}
 

@@ -14,7 +14,7 @@ namespace b
 		/// </summary>
 		public WebViewListenerMap() : base(null, 0)
 		{
-			r.CoreInitializer.afa();
+			Startup.CoreInitializer.Initialize();
 		}
 	}
 }

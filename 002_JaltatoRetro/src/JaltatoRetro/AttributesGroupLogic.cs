@@ -61,7 +61,7 @@ namespace JaltatoRetro{
             return val;
         }
 
-        public float GetFloat(string attributeName, float defaultValue){
+        public float GetFloat(string attributeName, float defaultValue = 0f){
             if(this._floats.ContainsKey(attributeName)){
                 return this._floats[attributeName].floatValue;
             }

@@ -28,7 +28,7 @@ namespace JaltatoRetro {
         /// <summary>
         /// Gets a bullet from the appropriate pool. An uninitialized one if there are no inactive ones.
         /// </summary>
-        public T GetBullet<T>() where T:IBullet {
+        public T GetBullet<T>() where T:IBullet, IPoolable {
             Type type = typeof(T);
             InitializeIfNeeded(type);
 
@@ -57,7 +57,7 @@ namespace JaltatoRetro {
         /// Returns a bullet to its pool.
         /// </summary>
         /// <param name="bulletToRelease">Bullet to release.</param>
-        public void ReleaseBullet<T>(IBullet bulletToRelease) where T:IBullet {
+        public void ReleaseBullet<T>(T bulletToRelease) where T:IBullet, IPoolable {
             Type type = typeof(T);
             InitializeIfNeeded(type);
 

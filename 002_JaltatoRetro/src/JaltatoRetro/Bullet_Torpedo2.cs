@@ -1,6 +1,5 @@
 using UnityEngine;
 using JaltatoRetro;
-using tk2dRuntime.TileMap;
 using telvaTro.Processes;
 
 namespace JaltatoRetro

@@ -1,5 +1,3 @@
-using telvaTro.Scene;
-using telvaTro.Serialization;   
 using UnityEngine;
 
 namespace JaltatoRetro

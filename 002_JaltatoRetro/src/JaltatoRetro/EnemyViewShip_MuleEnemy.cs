@@ -1,6 +1,4 @@
 using System;
-using telvaTro.Scene;
-using telvaTro.Serialization;   
 using UnityEngine;
 
 namespace JaltatoRetro

@@ -6,7 +6,6 @@
  * effects rather than stacking them. CameraManager fills in the name field when it registers the
  * style.
  */
-using fenveto0Utilities.Configuration;
 using UnityEngine;
 
 namespace JaltatoRetro

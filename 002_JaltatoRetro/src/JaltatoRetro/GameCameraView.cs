@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using JaltatoRetro;
 using UnityEngine;
-using EvilGUI;
 using telvaTro.Services;
 
 

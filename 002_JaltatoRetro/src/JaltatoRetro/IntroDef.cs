@@ -18,10 +18,49 @@ namespace JaltatoRetro
 		
 		[XmlAttribute("SelectSfx")]
 		public string SelectSfx;
+		
+		[XmlAttribute("LevelPrefab")]
+		public string LevelPrefab;
 	}
 	
 	public class IntroStep
 	{
+		[XmlAttribute("ID")]
+		public string ID;
+		
+		/// <summary>
+		/// FadeIn, TextBig, TextSmall, SplashBar, FadeOut or Pause.
+		/// </summary>
+		[XmlAttribute("Mode")]
+		public string Mode;
+		
+		[XmlElement("Title")]
+		public string Title;
+		
+		[XmlAttribute("Duration")]
+		public float Duration;
+		
+		[XmlAttribute("ExtraTime")]
+		public float ExtraTime;
+		
+		[XmlAttribute("UserCanSkip")]
+		public bool UserCanSkip = true;
+		
+		/// <summary>
+		/// Pause pauses the game when the step starts; Resume resumes it when the step ends.
+		/// </summary>
+		[XmlAttribute("Pause")]
+		public bool Pause;
+		
+		[XmlAttribute("Resume")]
+		public bool Resume;
+		
+		/// <summary>
+		/// True puts the image on the right side of the dialogue panel.
+		/// </summary>
+		[XmlAttribute("ImageSide")]
+		public bool ImageSide;
+		
 		[XmlAttribute("Image")]
 		public string Image;
 		

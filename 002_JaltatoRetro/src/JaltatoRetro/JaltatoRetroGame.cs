@@ -7,7 +7,6 @@ using telvaTro.XMLScript;
 using telvaTro.Processes;
 using telvaTro.Services;
 using System;
-using telvaTro.Utility;
 
 namespace JaltatoRetro
 {

@@ -1,10 +1,8 @@
 using UnityEngine;
 using System;
-using JaltatoRetro.stateMachine;
 using telvaTro;
 using telvaTro.States;
 using telvaTro.Events;
-using telvaTro.States.Behaviours;
 
 namespace JaltatoRetro
 {

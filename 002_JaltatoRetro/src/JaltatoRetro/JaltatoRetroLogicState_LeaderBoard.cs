@@ -1,5 +1,4 @@
 using UnityEngine;
-using JaltatoRetro.stateMachine;
 using telvaTro;
 using telvaTro.States;
 using telvaTro.Events;

@@ -1,4 +1,3 @@
-using JaltatoRetro.stateMachine;
 using UnityEngine;
 using telvaTro;
 using telvaTro.Events;

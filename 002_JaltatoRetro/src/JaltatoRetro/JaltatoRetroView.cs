@@ -1,7 +1,6 @@
 using UnityEngine;
 using telvaTro;
 using telvaTro.States;
-using telvaTro.Core;
 using telvaTro.Processes;
 using JaltatoRetro;
  
@@ -63,7 +62,7 @@ public class JaltatoRetroView : Stateable, IProcess
     }
     
     private void PlatformDependentInitialize() {
-        Localization.Self.SetLang(JaltatoRetro.GameOptions.Self.getLanguage());
+        Localization.Self.SetLang(GameOptions.Self.getLanguage());
         // Input handler type is named in the config and created by reflection; its constructor
         // does the wiring.
         System.Activator.CreateInstance(ReflectionUtils.GetTypeUsingAssembly("JaltatoRetro." + JaltatoRetroDef.Self.Config.InputPC, this));

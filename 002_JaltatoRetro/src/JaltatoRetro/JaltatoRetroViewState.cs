@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using solretec.Easing;
 using JaltatoRetro;
 using telvaTro.Factories;
 using GUI3D = telvaTro.GUI3D.GUI3DGadget;

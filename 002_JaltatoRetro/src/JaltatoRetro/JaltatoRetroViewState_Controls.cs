@@ -1,7 +1,6 @@
 using UnityEngine;
 using JaltatoRetro;
 using System.Collections.Generic;
-using telvaTro.Game;
 using telvaTro.Accessibiliy;
 
 namespace JaltatoRetro

@@ -2,10 +2,6 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using UnityEngine;
 using telvaTro.Accessibiliy;
-using telvaTro.Base;
-using telvaTro.Effect;
-using telvaTro.Net;
-using Steamworks;
 
 namespace JaltatoRetro
 {

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using telvaTro.Accessibiliy;
-using Steamworks;
 
 namespace JaltatoRetro
 {

@@ -1,10 +1,6 @@
 using System;
 using UnityEngine;
 using telvaTro.Accessibiliy;
-using telvaTro.Encryption;
-using telvaTro.Gameplay;
-using telvaTro.Shaders;
-using Steamworks;
 
 namespace JaltatoRetro
 {

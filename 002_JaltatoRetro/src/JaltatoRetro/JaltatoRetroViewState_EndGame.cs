@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using telvaTro.Accessibiliy;
-using telvaTro.Encryption;
-using telvaTro.Shaders;
-using Steamworks;
 
 namespace JaltatoRetro
 {

@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using ManagedSteam.SteamTypes;
+using telvaTro.Accessibiliy;
 
 namespace JaltatoRetro
 {

@@ -1,11 +1,9 @@
 using UnityEngine;
-using telvaTro.GUI.Gadgets;
 using System.Collections.Generic;
 using System.Linq;
 using System;
 using telvaTro.Processes;
 using telvaTro.GUI3D;
-using telvaTro.Accessibiliy.Sounds;
 using telvaTro.Accessibiliy;
 
 namespace JaltatoRetro
@@ -132,8 +130,7 @@ namespace JaltatoRetro
 
             missionStatusLabel = EvilGuiLabel.create(_guiName + ".OutrosplashTextO", labelText,
                                                      30, -64, blackScreen,
-                                                     EvilGuiComponent.Align.Middle, EvilGuiComponent.Align.Middle,
-                                                     null, null);
+                                                     EvilGuiComponent.Align.Middle, EvilGuiComponent.Align.Middle);
             missionStatusLabel.setSkin("OutroTitle");
             missionStatusLabel.setColor(new Color(1, 1, 1, 0));
 
@@ -183,22 +180,19 @@ namespace JaltatoRetro
                                                  Localization.Self.Get("Level"),
                                                  810, -2,
                                                  redBar,
-                                                 EvilGuiComponent.Align.Middle, EvilGuiComponent.Align.Middle,
-                                                 null, null);
+                                                 EvilGuiComponent.Align.Middle, EvilGuiComponent.Align.Middle);
             levelLabel.setSkin("karnivore32");
             redBarMulLabel = EvilGuiLabel.create(_guiName + ".OutroBarRedMulLabel",
                                                      "X1.0",
                                                      1042, -2,
                                                      redBar,
-                                                    EvilGuiComponent.Align.Middle, EvilGuiComponent.Align.Middle,
-                                                     null, null);
+                                                    EvilGuiComponent.Align.Middle, EvilGuiComponent.Align.Middle);
             redBarMulLabel.setSkin("karnivore32");
             redBarScore = EvilGuiLabel.create(_guiName + ".OutroBarRedScore",
                                               Localization.Self.Get("0000000"),
                                               1196, -2,
                                               redBar,
-                                              EvilGuiComponent.Align.Middle, EvilGuiComponent.Align.Middle,
-                                              null, null);
+                                              EvilGuiComponent.Align.Middle, EvilGuiComponent.Align.Middle);
             redBarScore.setSkin("karnivore32");
             #endregion
             #endregion
@@ -219,16 +213,14 @@ namespace JaltatoRetro
                                                    Localization.Self.Get("Total"),
                                                    352, -2,
                                                    blueBar,
-                                                   EvilGuiComponent.Align.Middle, EvilGuiComponent.Align.Middle,
-                                                   null, null);
+                                                   EvilGuiComponent.Align.Middle, EvilGuiComponent.Align.Middle);
             blueBarLabel.setSkin("karnivore32");
 
             blueBarScore = EvilGuiLabel.create(_guiName + ".OutroBarBlueScore",
                                                Localization.Self.Get("0000000"),
                                                624, -2,
                                                blueBar,
-                                               EvilGuiComponent.Align.Middle, EvilGuiComponent.Align.Middle,
-                                               null, null);
+                                               EvilGuiComponent.Align.Middle, EvilGuiComponent.Align.Middle);
             blueBarScore.setSkin("karnivore32");
             #endregion
             EvilLogger.log("9");
@@ -395,12 +387,12 @@ namespace JaltatoRetro
             // it is labelled as points, for example "+500".
             string labelText = (valueToAddToLevelScore == 0) ? "x" + valueToAddToMulValue : "+" + valueToAddToLevelScore;
 
-            EvilGuiLabel iconLabel = EvilGuiLabel.create("Badges." + iconGadgetName + "_label", labelText, 0, 70, iconGadget, EvilGuiComponent.Align.Middle, EvilGuiComponent.Align.Middle, null, null);
+            EvilGuiLabel iconLabel = EvilGuiLabel.create("Badges." + iconGadgetName + "_label", labelText, 0, 70, iconGadget, EvilGuiComponent.Align.Middle, EvilGuiComponent.Align.Middle);
             iconLabel.setSkin("karnivore16Middle");
 
             // Uses logic, so this throws for badges made with the texture-only Create, where logic
             // stays null.
-            EvilGuiLabel iconName = EvilGuiLabel.create("Badges." + iconGadgetName + "_name", Localization.Self.Get(logic.GetType().Name), 100, 0, iconGadget, EvilGuiComponent.Align.Middle, EvilGuiComponent.Align.Right, null, null);
+            EvilGuiLabel iconName = EvilGuiLabel.create("Badges." + iconGadgetName + "_name", Localization.Self.Get(logic.GetType().Name), 100, 0, iconGadget, EvilGuiComponent.Align.Middle, EvilGuiComponent.Align.Right);
             iconName.setSkin("karnivore64Right");
             iconName.setFontSize(35);
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using real3D;
 using telvaTro.GUI3D;
 using telvaTro.Accessibiliy;
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using real3D;
 using UnityEngine;
 using telvaTro.GUI3D;
 using JaltatoRetro;

@@ -4,9 +4,6 @@
  * set their extra fields. setID returns the same instance, so it can be chained onto create.
  */
 using UnityEngine;
-using telvaTro.Utility;
-using telvaTro.Objects;
-using telvaTro.Debugging;
 
 namespace JaltatoRetro
 {

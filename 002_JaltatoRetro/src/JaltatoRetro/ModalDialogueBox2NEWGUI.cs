@@ -1,6 +1,5 @@
 using UnityEngine;
 using telvaTro.GUI3D;
-using TouchScript.Behaviors.UI;
 using System.Xml.Serialization;
 
 

@@ -1,11 +1,8 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using telvaTro.Persistence;
 using telvaTro.Factories;
 using Awesomium.Mono;
-using solretec.Easing;
-using telvaTro.Audio;
 
 namespace JaltatoRetro
 {

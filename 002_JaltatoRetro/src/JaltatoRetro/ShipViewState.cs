@@ -1,7 +1,6 @@
 using UnityEngine;
 using telvaTro.States;
 using telvaTro.Factories;
-using solretec.Easing;
 
 namespace JaltatoRetro
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using telvaTro;
-using telvaTro.Core;
 using telvaTro.States;
 using telvaTro.Processes;
 

@@ -57,8 +57,8 @@ namespace Awesomium.Mono
         {
             // With history present, this undoes exactly one change: status Keyboard, then
             // Block(Mouse), gives Keyboard|Mouse, and Restore returns Keyboard. With an empty
-            // stack it sets MouseKeyboard instead of leaving the status unchanged.
-            m_status = m_history.Count > 0 ? m_history.Pop() : ViewInput.MouseKeyboard;
+            // stack it sets Mouse | Keyboard instead of leaving the status unchanged.
+            m_status = m_history.Count > 0 ? m_history.Pop() : ViewInput.Mouse | ViewInput.Keyboard;
         }
 
         /// <summary>

@@ -33,7 +33,7 @@ namespace Awesomium.Mono
 
         protected ViewModel()
         {
-            r.CoreInitializer.afa();
+            Startup.CoreInitializer.Initialize();
         }
 
         /// <summary>

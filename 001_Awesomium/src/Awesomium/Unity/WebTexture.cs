@@ -18,8 +18,6 @@ using WebViewBridge;
 using WebViewEvents;
 using WebViewBindings;
 using Startup;
-using l;
-using m;
 
 namespace Awesomium.Unity {
     /// <summary>
@@ -368,6 +366,12 @@ namespace Awesomium.Unity {
         [DllImport("@executable_path/../Frameworks/Awesomium.framework/Versions/A/Awesomium", EntryPoint = "awe_webview_is_dirty", CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.I1)]
         private static extern bool awe_webview_is_dirty(IntPtr webview);
+
+        [DllImport("@executable_path/../Frameworks/Awesomium.framework/Versions/A/Awesomium", CallingConvention = CallingConvention.Cdecl)]
+        private static extern void awe_webview_copy_html(IntPtr webview);
+
+        [DllImport("@executable_path/../Frameworks/Awesomium.framework/Versions/A/Awesomium", CallingConvention = CallingConvention.Cdecl)]
+        private static extern void awe_webview_copy_link_address(IntPtr webview);
 
         #region Methods
 
@@ -1275,6 +1279,24 @@ namespace Awesomium.Unity {
         {
             ValidateLive();
             WebViewNative.AweWebViewCopy(webview);
+        }
+
+        /// <summary>
+        /// Copies the page's HTML to the clipboard.
+        /// </summary>
+        public void CopyHTML()
+        {
+            ValidateLive();
+            awe_webview_copy_html(webview);
+        }
+
+        /// <summary>
+        /// Copies the address of the link under the pointer to the clipboard.
+        /// </summary>
+        public void CopyLinkAddress()
+        {
+            ValidateLive();
+            awe_webview_copy_link_address(webview);
         }
 
         /// <summary>

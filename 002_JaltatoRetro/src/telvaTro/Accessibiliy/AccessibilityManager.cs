@@ -10,7 +10,7 @@ namespace telvaTro.Accessibiliy
 	/// A class to manage the 2D (GUI) accessibility events, keyboard and mouse.<br />
 	/// Also uses a handy class for focusable elements, the AccessibilityFocus class
 	/// </summary>
-	public class AccessibilityManager : MonoBehaviour
+	public class AccessibilityManager : MonoBehaviour, IAccessibilityManager
 	{
 		public static bool Active = true;
 

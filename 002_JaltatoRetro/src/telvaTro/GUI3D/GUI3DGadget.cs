@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using telvaTro.Observer;
 using telvaTro.Factories;
 
 namespace telvaTro.GUI3D
@@ -76,7 +75,7 @@ namespace telvaTro.GUI3D
             // Cleared so the next InitializeScreen3D measures the screen against the new layer.
             SCREEN3D = null;
         }
-        public static GUI3DScale9 CreateScale9(string name, Texture texture, Rect borderRect, float borderFactor, Vector3 localPosition, Vector3 localRotation, Vector3 localScale, GUI3DGadget parent)
+        public static GUI3DScale9 CreateScale9(string name, Texture texture, Rect borderRect, float borderFactor, Vector3 localPosition, Vector3 localRotation, Vector3 localScale, GUI3DGadget parent = null)
         {
             GUI3DScale9 scale9 = new GUI3DScale9();
             scale9.CreateFromImage(texture, borderRect, 1);

@@ -9,9 +9,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.Collections.Generic;
 using telvaTro.States;
-using telvaTro.Utils;
-using telvaTro.Utils.Layers;
-using telvaTro.Model.Server;
 
 namespace telvaTro.MVCScript
 {

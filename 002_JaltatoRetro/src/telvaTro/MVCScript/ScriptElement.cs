@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Xml.Serialization;
-using telvaTro.Utils;
 using telvaTro.MVCScript;
 
 namespace telvaTro.MVCScript

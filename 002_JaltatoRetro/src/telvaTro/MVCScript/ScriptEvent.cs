@@ -9,7 +9,6 @@ using UnityEngine;
 using System.Xml.Serialization;
 using System.Reflection;
 using telvaTro.States;
-using telvaTro.Model.Server;
 
 namespace telvaTro.MVCScript
 {

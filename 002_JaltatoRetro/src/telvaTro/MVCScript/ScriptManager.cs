@@ -12,7 +12,6 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Reflection;
 using telvaTro.Services;
-using telvaTro.Utils;
 
 namespace telvaTro.MVCScript
 {

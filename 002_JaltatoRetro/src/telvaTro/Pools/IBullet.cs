@@ -1,0 +1,7 @@
+namespace telvaTro.Pools {
+/// <summary>
+/// Marks the bullet classes kept in the bullet pools.
+/// </summary>
+public interface IBullet {
+}
+}
