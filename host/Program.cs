@@ -25,6 +25,9 @@ public static class Program
 	public static void Start(string scene, params string[] sceneArgs)
 	{
 		StandIn.Reset();
+		mouseX = mouseY = -1f;
+		mouseDown = false;
+		StandIn.SetMouse(mouseX, mouseY, false, false);
 		Scenes.Register(sceneArgs);
 		StandIn.LoadScene(scene);
 		StandIn.Frame();
@@ -64,7 +67,8 @@ public static class Program
 		return string.Empty;
 	}
 
-	static float mouseX, mouseY;
+	// No pointer until "mouse X Y" is typed: it rests outside the window.
+	static float mouseX = -1f, mouseY = -1f;
 	static bool mouseDown;
 
 	/// <summary>Every active object's path, with the text it shows where it shows one.</summary>
@@ -76,6 +80,7 @@ public static class Program
 			if (go == null || !go.activeInHierarchy) continue;
 			string text = TextOf(go);
 			sb.Append(PathOf(go.transform));
+			if (System.Environment.GetEnvironmentVariable("DBGPOS") != null) sb.Append(" @").Append(go.transform.position);
 			if (text != null) sb.Append(" = \"").Append(text.Replace("\n", "\\n")).Append('"');
 			sb.Append('\n');
 		}

@@ -19,6 +19,7 @@ public class WebViewTests : IDisposable
 	public WebViewTests()
 	{
 		StandIn.Reset();
+		StandIn.ThrowExceptions = true;
 		new GameObject("WebCore").AddComponent<WebCoreInitializer>();
 	}
 

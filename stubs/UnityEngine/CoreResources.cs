@@ -1,4 +1,6 @@
 // Stand-in of the Unity engine API (not Unity): Resources (files under Assets/Resources, XML prefabs), TextAsset, WWW, WWWForm.
+// Prefab attribute values: "res:Path/In/Resources" names an asset; "path:Child/Grandchild" names an object of the same prefab
+// by its path from the prefab root ("path:" alone is the root) and gives that GameObject, or its component of the member's type.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -113,12 +115,14 @@ namespace UnityEngine
 		{
 			XmlDocument doc = new XmlDocument();
 			doc.Load(file);
-			GameObject go = BuildPrefab(doc.DocumentElement, null);
+			List<KeyValuePair<Component, XmlAttribute>> refs = new List<KeyValuePair<Component, XmlAttribute>>();
+			GameObject go = BuildPrefab(doc.DocumentElement, null, refs);
+			foreach (KeyValuePair<Component, XmlAttribute> r in refs) SetMember(r.Key, r.Value.Name, r.Value.Value, go);
 			if (doc.DocumentElement.GetAttribute("name") == "") go.name = Path.GetFileNameWithoutExtension(file);
 			return go;
 		}
 
-		static GameObject BuildPrefab(XmlElement e, Transform parent)
+		static GameObject BuildPrefab(XmlElement e, Transform parent, List<KeyValuePair<Component, XmlAttribute>> refs)
 		{
 			GameObject go = new GameObject(e.HasAttribute("name") ? e.GetAttribute("name") : "GameObject", false);
 			if (e.HasAttribute("tag")) go.tag = e.GetAttribute("tag");
@@ -127,14 +131,14 @@ namespace UnityEngine
 			Transform tr = go.transform;
 			tr.m_Parent = parent;
 			if (parent != null) parent.m_Children.Add(tr);
-			if (e.HasAttribute("position")) tr.localPosition = (Vector3)Parse(e.GetAttribute("position"), typeof(Vector3));
-			if (e.HasAttribute("rotation")) tr.localRotation = Quaternion.Euler((Vector3)Parse(e.GetAttribute("rotation"), typeof(Vector3)));
-			if (e.HasAttribute("scale")) tr.localScale = (Vector3)Parse(e.GetAttribute("scale"), typeof(Vector3));
+			if (e.HasAttribute("position")) tr.localPosition = (Vector3)Parse(e.GetAttribute("position"), typeof(Vector3), null);
+			if (e.HasAttribute("rotation")) tr.localRotation = Quaternion.Euler((Vector3)Parse(e.GetAttribute("rotation"), typeof(Vector3), null));
+			if (e.HasAttribute("scale")) tr.localScale = (Vector3)Parse(e.GetAttribute("scale"), typeof(Vector3), null);
 			foreach (XmlNode n in e.ChildNodes)
 			{
 				XmlElement c = n as XmlElement;
 				if (c == null) continue;
-				if (c.Name == "GameObject") { BuildPrefab(c, tr); continue; }
+				if (c.Name == "GameObject") { BuildPrefab(c, tr, refs); continue; }
 				if (c.Name != "Component") continue;
 				Type type = StandIn.FindType(c.GetAttribute("type"));
 				if (type == null || !typeof(Component).IsAssignableFrom(type))
@@ -144,27 +148,34 @@ namespace UnityEngine
 				}
 				Component comp = type == typeof(Transform) ? tr : go.GetComponent(type) ?? go.AddComponent(type);
 				foreach (XmlAttribute a in c.Attributes)
-					if (a.Name != "type") SetMember(comp, a.Name, a.Value);
+					if (a.Value.StartsWith("path:")) refs.Add(new KeyValuePair<Component, XmlAttribute>(comp, a));
+					else if (a.Name != "type") SetMember(comp, a.Name, a.Value, null);
 			}
 			return go;
 		}
 
-		static void SetMember(Component comp, string member, string value)
+		static void SetMember(Component comp, string member, string value, GameObject root)
 		{
 			if (comp is Animation && member == "clips") { ((Animation)comp).SetClips(value); return; }
 			const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.IgnoreCase;
 			for (Type t = comp.GetType(); t != null; t = t.BaseType)
 			{
 				PropertyInfo p = t.GetProperty(member, all | BindingFlags.DeclaredOnly);
-				if (p != null && p.CanWrite && p.GetSetMethod() != null) { p.SetValue(comp, Parse(value, p.PropertyType)); return; }
+				if (p != null && p.CanWrite && p.GetSetMethod() != null) { p.SetValue(comp, Parse(value, p.PropertyType, root)); return; }
 				FieldInfo f = t.GetField(member, all | BindingFlags.DeclaredOnly);
-				if (f != null && !f.IsStatic && (f.IsPublic || f.IsDefined(typeof(SerializeField), true))) { f.SetValue(comp, Parse(value, f.FieldType)); return; }
+				if (f != null && !f.IsStatic && (f.IsPublic || f.IsDefined(typeof(SerializeField), true))) { f.SetValue(comp, Parse(value, f.FieldType, root)); return; }
 			}
 			Debug.LogWarning("Prefab: " + comp.GetType().Name + " has no member '" + member + "'");
 		}
 
-		static object Parse(string s, Type t)
+		static object Parse(string s, Type t, GameObject root)
 		{
+			if (s.StartsWith("path:"))
+			{
+				Transform tr = s.Length == 5 ? root.transform : root.transform.Find(s.Substring(5));
+				if (tr == null) { Debug.LogError("Prefab " + root.name + ": no child '" + s.Substring(5) + "'"); return null; }
+				return typeof(Component).IsAssignableFrom(t) ? (object)tr.GetComponent(t) : tr.gameObject;
+			}
 			if (s.StartsWith("res:")) return Load(s.Substring(4), typeof(Object).IsAssignableFrom(t) ? t : typeof(Object));
 			if (t == typeof(string)) return s;
 			if (t.IsEnum) return Enum.Parse(t, s, true);

@@ -57,7 +57,8 @@ namespace UnityEngine
 
 	public class Mesh : Object
 	{
-		Vector3[] m_Vertices, m_Normals;
+		internal Vector3[] m_Vertices;
+		Vector3[] m_Normals;
 		Vector2[] m_Uv, m_Uv2;
 		int[] m_Triangles;
 		Color32[] m_Colors32;

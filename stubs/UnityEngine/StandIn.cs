@@ -112,6 +112,7 @@ namespace UnityEngine
 			Time.s_FixedDeltaTime = 0.02f;
 			Time.s_FrameCount = 0;
 			s_FixedTime = 0f;
+			Physics.Clear();
 			Input.Clear();
 			Resources.ClearCache();
 			PlayerPrefs.Forget();
@@ -143,6 +144,7 @@ namespace UnityEngine
 				Time.s_Time = s_FixedTime;
 				Time.s_DeltaTime = Time.s_FixedDeltaTime;
 				foreach (MonoBehaviour mb in live) if (Runs(mb) && mb.m_Started) Send(mb, Msg.FixedUpdate);
+				Physics.Step();
 			}
 			Time.s_Time = now;
 			Time.s_DeltaTime = Step;

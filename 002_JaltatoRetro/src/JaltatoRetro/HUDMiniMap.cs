@@ -12,7 +12,7 @@ namespace JaltatoRetro
 		public static int h = 128;
 		
 		/// <summary>
-		/// Null while no minimap is shown.
+		/// Destroyed (equal to null) while no minimap is shown.
 		/// </summary>
 		public static EvilGuiPanel frame;
 		
@@ -29,7 +29,6 @@ namespace JaltatoRetro
 		public void Destroy()
 		{
 			EvilGui.instance().destroyGui("HUDMiniMap");
-			frame = null;
 			miniPart = null;
 		}
 	}

@@ -65,7 +65,6 @@ namespace Awesomium.Unity {
 
             GameObject helper = new GameObject("WebCoreHelperInstance");
             helper.AddComponent<WebCoreHelper>();
-            //TMP UnityEngine.Object.DontDestroyOnLoad(helper);
         }
 
         public static void Shutdown() {
