@@ -80,7 +80,6 @@ public static class Program
 			if (go == null || !go.activeInHierarchy) continue;
 			string text = TextOf(go);
 			sb.Append(PathOf(go.transform));
-			if (System.Environment.GetEnvironmentVariable("DBGPOS") != null) sb.Append(" @").Append(go.transform.position);
 			if (text != null) sb.Append(" = \"").Append(text.Replace("\n", "\\n")).Append('"');
 			sb.Append('\n');
 		}

@@ -54,6 +54,7 @@ public static class Scenes
 		MainCamera();
 		GameObject guiCameraObject = Make("GUICamera");
 		guiCameraObject.layer = LayerMask.NameToLayer("EvilGui");
+		guiCameraObject.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
 		Camera guiCamera = guiCameraObject.AddComponent<Camera>();
 		guiCamera.orthographic = true;
 		AddEvilGui(guiCamera);
@@ -125,6 +126,7 @@ public static class Scenes
 	static void Intro()
 	{
 		MainCamera();
+		AddEvilGui(Make("GUICamera").AddComponent<Camera>());
 		Make("Intro").AddComponent<Intro>().logo = new Texture2D(256, 128);
 	}
 }
