@@ -14,25 +14,12 @@ public class FrameworkTests : System.IDisposable
 {
 	public FrameworkTests()
 	{
-		StandIn.Reset();
-		StandIn.ThrowExceptions = true;
-		if (StandIn.DataPath == null) StandIn.DataPath = Assets();
-		ApplicationManager.Initialized = false;
-		ApplicationManager.Processes = new List<IProcess>();
-		ScriptManager.Locator = new ScriptLocator();
-		EasingManager.removeAllEasings();
-		// StandIn.Reset drops objects without destroying their components, so the updater would stay dead.
-		typeof(EasingManager).GetField("_updater", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		Fresh.Engine();
 	}
 
 	public void Dispose()
 	{
 		StandIn.Reset();
-	}
-
-	internal static string Assets([CallerFilePath] string file = "")
-	{
-		return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "..", "002_JaltatoRetro", "Assets"));
 	}
 
 	public class Probe : IScriptable

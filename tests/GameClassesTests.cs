@@ -8,22 +8,14 @@ using Xunit;
 [Collection("Engine")]
 public class GameClassesTests : System.IDisposable
 {
-	readonly string saves = System.IO.Directory.CreateTempSubdirectory("jaltato").FullName;
-
 	public GameClassesTests()
 	{
-		StandIn.Reset();
-		StandIn.ThrowExceptions = true;
-		if (StandIn.DataPath == null) StandIn.DataPath = FrameworkTests.Assets();
-		StandIn.PersistentDataPath = saves;
-		ApplicationManager.Initialized = false;
-		ApplicationManager.Processes = new List<IProcess>();
+		Fresh.Engine();
 	}
 
 	public void Dispose()
 	{
 		StandIn.Reset();
-		System.IO.Directory.Delete(saves, true);
 	}
 
 	/// <summary>Plays Level01 with the Dart until the level's own script has spawned its wave.</summary>

@@ -12,16 +12,7 @@ public class GamePathTests : IDisposable
 {
 	public GamePathTests()
 	{
-		StandIn.Reset();
-		StandIn.ThrowExceptions = true;
-		if (StandIn.DataPath == null) StandIn.DataPath = FrameworkTests.Assets();
-		StandIn.PersistentDataPath = System.IO.Directory.CreateTempSubdirectory("jaltato").FullName;
-		// A fresh start of the game: no progress kept from an earlier start in this process.
-		typeof(JaltatoRetroStats).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-		typeof(EvilPlayerPrefs).GetField("alreadyRead", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
-		EvilPlayerPrefs.data = new Dictionary<string, string>();
-		ApplicationManager.Initialized = false;
-		ApplicationManager.Processes = new List<IProcess>();
+		Fresh.Engine();
 		Program.Start("Main");
 	}
 

@@ -57,10 +57,7 @@ public class MenuTests : IDisposable
 {
 	public MenuTests()
 	{
-		StandIn.Reset();
-		StandIn.ThrowExceptions = true;
-		if (StandIn.DataPath == null) StandIn.DataPath = FrameworkTests.Assets();
-		StandIn.PersistentDataPath = Directory.CreateTempSubdirectory("jaltato").FullName;
+		Fresh.Engine();
 	}
 
 	public void Dispose()
@@ -71,23 +68,10 @@ public class MenuTests : IDisposable
 	/// <summary>A new start of the program: the game's state kept in statics is dropped as in a new process.</summary>
 	static void NewStart(string scene = "Main")
 	{
-		ApplicationManager.Initialized = false;
-		ApplicationManager.Processes = new List<IProcess>();
-		EasingManager.removeAllEasings();
-		Forget(typeof(EasingManager), "_updater", null);
-		Forget(typeof(JaltatoRetroStats), "_instance", null);
-		Forget(typeof(InputProfileManager), "_self", null);
-		Forget(typeof(EvilPlayerPrefs), "alreadyRead", false);
-		EvilPlayerPrefs.data = new Dictionary<string, string>();
 		Screen.SetResolution(1024, 768, false);
-		Program.Start(scene);
+		Fresh.Start(scene);
 		Program.Step("mouse 1010 400");
 		Program.Step("wait 60");
-	}
-
-	static void Forget(Type type, string field, object value)
-	{
-		type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, value);
 	}
 
 	/// <summary>Each key pressed for one frame and let go for a few.</summary>
@@ -139,6 +123,15 @@ public class MenuTests : IDisposable
 			Program.Step("wait 60");
 		}
 		Program.Step("wait 30");
+		Press("Return");
+	}
+
+	/// <summary>Fires until the level's wave is destroyed and the win outro shows, then goes on.</summary>
+	static void WinLevel()
+	{
+		for (int i = 0; i < 40 && State() != "LevelOutro_Win"; i++) Hold("X", 30);
+		Assert.Equal("LevelOutro_Win", State());
+		Program.Step("wait 150");
 		Press("Return");
 	}
 
@@ -231,7 +224,7 @@ public class MenuTests : IDisposable
 		Press("Return");
 		Until(() => State() == "LeaderBoard" && Program.Dump().Contains("= \"" + points.ToString("N0") + "\""));
 		Shows(Environment.UserName, "Campaign");
-		Assert.True(Steamworks.SteamInterface.Stats.GetAchievement("Strongman"));
+		Assert.True(Steamworks.SteamInterface.Stats.GetAchievement("Facepalm_L1"));
 
 		Press("Escape");
 		Program.Step("wait 60");
@@ -241,6 +234,52 @@ public class MenuTests : IDisposable
 		Assert.Equal("LeaderBoard", State());
 		Press("RightArrow");
 		Until(() => Program.Dump().Contains("= \"Level01\""));
+	}
+
+	[Fact]
+	public void UnlockedLevelsAndGlobalStatsAreWrittenToTheDataFileAndReadOnTheNextStart()
+	{
+		NewStart();
+		PlayToGame();
+		WinLevel();
+		Program.Step("wait 300");
+		for (int i = 0; i < 6; i++)
+		{
+			Press("Return");
+			Program.Step("wait 60");
+		}
+		Hold("X", 30);
+		Press("Escape", "Return");
+		Assert.Equal("LevelSelection", State());
+		float fired = JaltatoRetroStats.Self.GetGlobalStat("PlayerBulletsFired").floatValue;
+		Assert.True(fired > 0);
+		Assert.Contains("Level02", File.ReadAllText(Path.Combine(StandIn.PersistentDataPath, "JalvaVo_Default")));
+
+		NewStart();
+		Assert.Equal(fired, JaltatoRetroStats.Self.GetGlobalStat("PlayerBulletsFired").floatValue);
+		Assert.False(JaltatoRetroStats.Self.IsLocked("Level02"));
+	}
+
+	[Fact]
+	public void WinningTheLastLevelShowsTheEndGameCaptionsThenSendsTheScore()
+	{
+		NewStart();
+		PlayToGame();
+		WinLevel();
+		Program.Step("wait 300");
+		for (int i = 0; i < 6; i++)
+		{
+			Press("Return");
+			Program.Step("wait 60");
+		}
+		WinLevel();
+		Assert.Equal("EndGame", State());
+		Program.Step("wait 600");
+		Shows("The campaign is over. Well done, pilot!");
+		Program.Step("wait 5000");
+		Assert.Equal("SendScore", State());
+		Press("Return");
+		Until(() => State() == "LeaderBoard" && Program.Dump().Contains("= \"" + Environment.UserName + "\""));
 	}
 
 	[Fact]

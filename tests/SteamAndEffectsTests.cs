@@ -11,8 +11,7 @@ public class SteamAndEffectsTests : System.IDisposable
 {
 	public SteamAndEffectsTests()
 	{
-		StandIn.Reset();
-		StandIn.ThrowExceptions = true;
+		Fresh.Engine();
 	}
 
 	public void Dispose()

@@ -18,8 +18,7 @@ public class WebViewTests : IDisposable
 
 	public WebViewTests()
 	{
-		StandIn.Reset();
-		StandIn.ThrowExceptions = true;
+		Fresh.Engine();
 		new GameObject("WebCore").AddComponent<WebCoreInitializer>();
 	}
 
