@@ -11,6 +11,10 @@ public static class Program
 {
 	public static int Main(string[] args)
 	{
+		// Outside URLs named in the code (the launcher's manifest) go through the machine's proxy
+		// setting; without one, through 127.0.0.1:8765, so that nothing leaves this machine.
+		if (Environment.GetEnvironmentVariable("HTTP_PROXY") == null && Environment.GetEnvironmentVariable("http_proxy") == null)
+			System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:8765");
 		Start(args.Length > 0 ? args[0] : "Main", args.Skip(1).ToArray());
 		string line;
 		while (!StandIn.QuitRequested && (line = System.Console.In.ReadLine()) != null)

@@ -236,10 +236,9 @@ public class MenuTests : IDisposable
 		Until(() => Program.Dump().Contains("= \"Level01\""));
 	}
 
-	[Fact]
-	public void UnlockedLevelsAndGlobalStatsAreWrittenToTheDataFileAndReadOnTheNextStart()
+	/// <summary>Plays and wins Level01, then goes on through the outro and Level02's intro.</summary>
+	static void WinLevel01AndGoOn()
 	{
-		NewStart();
 		PlayToGame();
 		WinLevel();
 		Program.Step("wait 300");
@@ -248,6 +247,13 @@ public class MenuTests : IDisposable
 			Press("Return");
 			Program.Step("wait 60");
 		}
+	}
+
+	[Fact]
+	public void UnlockedLevelsAndGlobalStatsAreWrittenToTheDataFileAndReadOnTheNextStart()
+	{
+		NewStart();
+		WinLevel01AndGoOn();
 		Hold("X", 30);
 		Press("Escape", "Return");
 		Assert.Equal("LevelSelection", State());
@@ -264,14 +270,7 @@ public class MenuTests : IDisposable
 	public void WinningTheLastLevelShowsTheEndGameCaptionsThenSendsTheScore()
 	{
 		NewStart();
-		PlayToGame();
-		WinLevel();
-		Program.Step("wait 300");
-		for (int i = 0; i < 6; i++)
-		{
-			Press("Return");
-			Program.Step("wait 60");
-		}
+		WinLevel01AndGoOn();
 		WinLevel();
 		Assert.Equal("EndGame", State());
 		Program.Step("wait 600");
