@@ -30,7 +30,6 @@ namespace UnityEngine
 		public string tag { get { return m_Tag; } set { m_Tag = value; } }
 		public int layer { get; set; }
 
-		public bool activeSelf { get { return m_ActiveSelf; } }
 		public bool activeInHierarchy
 		{
 			get
@@ -139,7 +138,6 @@ namespace UnityEngine
 		}
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, false); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, true); }
 		void SendMessage(string methodName, object value, bool hasValue)
 		{
 			foreach (Component c in m_Components.ToArray())
@@ -168,7 +166,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-		public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
 		public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
@@ -217,7 +214,6 @@ namespace UnityEngine
 	{
 		internal string m_Name;
 		internal float m_Length;
-		public string name { get { return m_Name; } }
 	}
 
 	public sealed class Animation : Behaviour, IEnumerable

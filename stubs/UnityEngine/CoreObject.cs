@@ -108,8 +108,6 @@ namespace UnityEngine
 
 	public class UnityException : Exception
 	{
-		public UnityException() { }
-		public UnityException(string message) : base(message) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]

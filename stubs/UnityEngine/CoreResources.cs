@@ -22,7 +22,6 @@ namespace UnityEngine
 				return System.Text.Encoding.UTF8.GetString(m_Bytes, skip, m_Bytes.Length - skip);
 			}
 		}
-		public byte[] bytes { get { return m_Bytes; } }
 	}
 
 	public static class Resources
@@ -34,7 +33,6 @@ namespace UnityEngine
 		static string Root { get { return Path.Combine(StandIn.DataPath ?? ".", "Resources"); } }
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
-		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			if (string.IsNullOrEmpty(path)) return null;
@@ -226,7 +224,6 @@ namespace UnityEngine
 			});
 		}
 
-		public bool isDone { get { return m_Done; } }
 		public override bool keepWaiting { get { return !m_Done; } }
 		public string error { get { return m_Done ? m_Error : null; } }
 		public string text { get { return m_Done && m_Bytes != null ? System.Text.Encoding.UTF8.GetString(m_Bytes) : ""; } }

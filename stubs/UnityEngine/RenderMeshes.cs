@@ -125,7 +125,6 @@ namespace UnityEngine
 		public const int QUADS = 7;
 		public static void PushMatrix() { }
 		public static void PopMatrix() { }
-		public static void LoadPixelMatrix() { }
 		public static void LoadPixelMatrix(float left, float right, float bottom, float top) { }
 		public static void Begin(int mode) { }
 		public static void End() { }
