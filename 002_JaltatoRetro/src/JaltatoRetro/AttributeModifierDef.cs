@@ -62,5 +62,21 @@ namespace JaltatoRetro
 		
 		[XmlElement("AttributeModifier")]
 		public List<AttributeModifierDef> attributeModifierList = new List<AttributeModifierDef>();
+		
+		/// <summary>
+		/// The group with the ID, the last one where several share it; null when none has it.
+		/// </summary>
+		public static AttributeModifierGroupDef FindByID(AttributeModifierGroupDef[] groups, string groupID)
+		{
+			AttributeModifierGroupDef found = null;
+			if (groups != null)
+			{
+				foreach (AttributeModifierGroupDef group in groups)
+				{
+					if (group.ID == groupID) found = group;
+				}
+			}
+			return found;
+		}
 	}
 }

@@ -70,32 +70,12 @@ namespace JaltatoRetro
 		[XmlElement("AttributeModifiers")]
 		public AttributeModifierGroupDef[] attributeModifierArray;
 		
-		protected Dictionary<string, AttributeModifierGroupDef> _attributeModifiersGroups;
-		
 		/// <summary>
 		/// Unknown IDs return null; with duplicate IDs the last group wins.
 		/// </summary>
 		public AttributeModifierGroupDef GetAttributeModifiersGroupByID(string groupID)
 		{
-			if (_attributeModifiersGroups == null)
-			{
-				_attributeModifiersGroups = new Dictionary<string, AttributeModifierGroupDef>();
-				
-				if (attributeModifierArray != null)
-				{
-					foreach (AttributeModifierGroupDef amgd in attributeModifierArray)
-					{
-						_attributeModifiersGroups[amgd.ID] = amgd;
-					}
-				}
-			}
-			
-			if (_attributeModifiersGroups.ContainsKey(groupID))
-			{
-				return _attributeModifiersGroups[groupID];
-			}
-			
-			return null;
+			return AttributeModifierGroupDef.FindByID(attributeModifierArray, groupID);
 		}
 		
 		/// <summary>

@@ -51,8 +51,6 @@ namespace JaltatoRetro
 		[XmlElement("AttributeModifiers")]
 		public AttributeModifierGroupDef[] attributeModifierArray;
 		
-		[XmlIgnore]
-		protected Dictionary<string,AttributeModifierGroupDef> _attributeModifiersGroups;
 		#endregion
 		
 		
@@ -72,25 +70,7 @@ namespace JaltatoRetro
 		/// </summary>
 		public AttributeModifierGroupDef GetAttributeModifiersGroupByID(string groupID)
 		{
-			if (_attributeModifiersGroups == null)
-			{
-				_attributeModifiersGroups = new Dictionary<string, AttributeModifierGroupDef>();
-				
-				if (attributeModifierArray != null)
-				{
-					foreach (AttributeModifierGroupDef amgd in attributeModifierArray)
-					{
-						_attributeModifiersGroups[amgd.ID] = amgd;
-					}
-				}
-			}
-			
-			if (_attributeModifiersGroups.ContainsKey(groupID))
-			{
-				return _attributeModifiersGroups[groupID];
-			}
-			
-			return null;
+			return AttributeModifierGroupDef.FindByID(attributeModifierArray, groupID);
 		}
 		
 		/// <summary>
