@@ -144,6 +144,29 @@ public class GamePathTests : IDisposable
 	}
 
 	[Fact]
+	public void FlipTurnsTheShipThereAndBackAndTheBombFiresOnce()
+	{
+		StartLevel01();
+		SkipIntroAndHowToPlay();
+		// X: the OK press that arms the ship after the pause; then past the level's first 2 seconds.
+		Assert.Contains("energy_smul = \"x1\"", Type("X", "wait 200", "dump"));
+		Type("Space", "wait 30");
+		Assert.Equal(-1, PlayerViewShip.current.horizontalDirection);
+		Type("Space", "wait 30");
+		Assert.Equal(1, PlayerViewShip.current.horizontalDirection);
+
+		float points = JaltatoRetroStats.Self.GetLevelStat("Points").floatValue;
+		Assert.Contains("energy_smul = \"x0\"", Type("Z", "wait 10", "dump"));
+		Type("wait 60");
+		Assert.True(JaltatoRetroStats.Self.GetLevelStat("Points").floatValue > points);
+		float bombsFired = JaltatoRetroStats.Self.GetLevelStat("PlayerBombsFired").floatValue;
+		Assert.True(bombsFired > 0);
+		Type("Z", "wait 70");
+		Assert.Equal(0f, PlayerViewShip.current.logic.attributes.GetAttribute("BombNumber").floatValue);
+		Assert.Equal(bombsFired, JaltatoRetroStats.Self.GetLevelStat("PlayerBombsFired").floatValue);
+	}
+
+	[Fact]
 	public void EscapeInGameOpensThePauseDialogNoResumesYesLeavesToLevelSelection()
 	{
 		StartLevel01();
