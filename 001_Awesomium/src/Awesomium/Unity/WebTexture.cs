@@ -748,6 +748,10 @@ namespace Awesomium.Unity {
 
                 // Begin initialization of the view
                 initializeWebView(webview);
+
+                // Recreate the input controller and context store released by destroyView
+                input = new InputController();
+                latestContext = new WebViewContext();
             }
 
             return IsLive;
@@ -1955,7 +1959,7 @@ namespace Awesomium.Unity {
 
                 toolTip = value;
 
-                RaisePropertyChanged("Tooltip");
+                RaisePropertyChanged("ToolTip");
             }
         }
 
