@@ -1100,8 +1100,8 @@ namespace WebViewBindings
 				return;
 			}
 			JavascriptDialogEventArgs args = new JavascriptDialogEventArgs(requestId, dialogFlags, NativeString.Read(message), NativeString.Read(defaultPrompt), NativeString.Read(frameUrl));
-			Uri frameUri = new Uri(args.FrameURL);
-			if (frameUri.Host.Contains("google") && !string.IsNullOrEmpty(args.Message) && args.Message.StartsWith("Grrr!"))
+			Uri frameUri;
+			if (Uri.TryCreate(args.FrameURL, UriKind.Absolute, out frameUri) && frameUri.Host.Contains("google") && !string.IsNullOrEmpty(args.Message) && args.Message.StartsWith("Grrr!"))
 			{
 				return;
 			}
