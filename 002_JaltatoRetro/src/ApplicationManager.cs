@@ -49,7 +49,7 @@ public class ApplicationManager{
         telvaTro.Accessibiliy.AccessibilityManager.ClearSingleton();
 
         // Every process gets Destroy before the list is replaced.
-        foreach (var item in Processes)
+        foreach (var item in new List<IProcess>(Processes))
         {
             item.Destroy();
         }
