@@ -89,9 +89,9 @@ public class CPUMover_LinearAndDiagonal2 : CPUMover
 					gameObject.transform.position = (startingPos+deltas*elapsed); 
 				else
 				{
-					// Rest is zero or negative, the overshoot of the last frame, and is turned
+					// Rest is zero or positive, the overshoot of the last frame, and is turned
 					// into x movement so that the time past the end is not lost.
-					float rest = moveTime - elapsed;
+					float rest = elapsed - moveTime;
 					gameObject.transform.position = startingPos+new Vector3(deltaX , 0 , deltaY);
 					float restX = formation.shipView.logic.speed*rest*formation.horizontalDirection;				
 					gameObject.transform.position = new Vector3( gameObject.transform.position.x + restX, gameObject.transform.position.y, gameObject.transform.position.z );
