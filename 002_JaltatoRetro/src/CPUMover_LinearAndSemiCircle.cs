@@ -34,9 +34,9 @@ public class CPUMover_LinearAndSemiCircle : CPUMover
         if (JaltatoRetro.PlayerViewShip.current.shipGameObject == null) return;
 		
 		Transform playerTransform = JaltatoRetro.PlayerViewShip.current.shipGameObject.transform;
-		// Unlike the other movers, x speed is not multiplied by direction, so in states 0 and 4
-		// the ship always moves toward positive x.
-		float xMovement = formation.shipView.logic.speed*Time.deltaTime;
+		// X speed is multiplied by direction, so in states 0 and 4
+		// the ship moves along its formation's horizontal direction.
+		float xMovement = formation.shipView.logic.speed*Time.deltaTime*formation.horizontalDirection;
 		
 		switch(stateID)
 		{
@@ -67,7 +67,8 @@ public class CPUMover_LinearAndSemiCircle : CPUMover
 			case 2:
 				// Moving along local x while yawing 100 degrees per second traces a loop; a full
 				// 360 takes about 3.6 seconds.
-				gameObject.transform.Translate(xMovement , 0 , 0);
+				// Local -x is forward in both facings.
+				gameObject.transform.Translate(-Mathf.Abs(xMovement) , 0 , 0);
 				
 				float rot = 100*Time.deltaTime;
 				rotationCount += rot;
@@ -96,9 +97,10 @@ public class CPUMover_LinearAndSemiCircle : CPUMover
 		
 		formation.shipView.ChangeDirection(formation.horizontalDirection);
 		
-		// The facing is reset every frame, which overwrites the yaw built up by the loop;
-		// rotationCount alone tracks its progress.
-		gameObject.transform.rotation = (formation.horizontalDirection == 1 ) ? ROTATION_RIGHT : ROTATION_LEFT;
+		// The facing is reset every frame outside the loop, so the yaw built up by the loop is kept;
+		// rotationCount tracks its progress.
+		if(stateID != 2)
+			gameObject.transform.rotation = (formation.horizontalDirection == 1 ) ? ROTATION_RIGHT : ROTATION_LEFT;
 	}
 	
 	public override Vector3 GetStartOffset()
