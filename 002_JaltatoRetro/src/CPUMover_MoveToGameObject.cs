@@ -141,9 +141,9 @@ public class CPUMover_MoveToGameObject : CPUMover
 				Vector3 dir = Vector3.zero;
 				if(gameObject.transform.parent != _targetTransform)
 				{
-					// The step is capped at speed times deltaTime, but no check stops it from
-					// passing the slot when that step is bigger than the 0.1 docking tolerance.
-					dir = (_targetTransform.position - gameObject.transform.position).normalized * (formation.shipView.logic.speed*Time.deltaTime);
+					// The step is capped at speed times deltaTime and at the remaining distance,
+					// so it never passes the slot.
+					dir = Vector3.ClampMagnitude(_targetTransform.position - gameObject.transform.position, formation.shipView.logic.speed*Time.deltaTime);
 				}
 				gameObject.transform.position += dir;
 				
