@@ -37,6 +37,7 @@ public class CPUMover_NavPath : CPUMover {
 	float minDistance = 1e+11f;
 	float nearestTime;
 	Vector3 nearestPoint = Vector3.zero;
+	bool endpointEventFired = false;
 
 	public override void Start ()
 	{
@@ -192,10 +193,15 @@ public class CPUMover_NavPath : CPUMover {
 
 				base.gameObject.transform.position = Vector3.Lerp(base.gameObject.transform.position, splinePoint, Time.deltaTime/timeToLerp);
 
-				// The event fires on every frame while t stays at 1, not once.
-				if(t == 1.0f)
+				// The event fires once each time t reaches 1.
+				if(t == 1.0f && !this.endpointEventFired)
 				{
+					this.endpointEventFired = true;
 					this.FireEventToParentWave(this.navPathName + "_ENDPOINT_REACHED");
+				}
+				else if(t != 1.0f)
+				{
+					this.endpointEventFired = false;
 				}
 			break;
 		}
