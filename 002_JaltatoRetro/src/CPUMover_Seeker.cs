@@ -65,7 +65,7 @@ public class CPUMover_Seeker : CPUMover
 		maxDistance = formation.attributes.GetFloat("SeekerMaxDistance");
 		minDistance = formation.attributes.GetFloat("SeekerMinDistance",10.0f);
 		minSpeedMultiplier = formation.attributes.GetFloat("SeekerMinSpeedMultiplier",0.4f);
-		maxSpeedMultiplier = formation.attributes.GetFloat("SeekerMaxSpeedMultiplier",0.4f);
+		maxSpeedMultiplier = formation.attributes.GetFloat("SeekerMaxSpeedMultiplier",3.0f);
 		damp = formation.attributes.GetFloat("SeekerInertialDump",0.85f);
 		spread = formation.attributes.GetFloat("SeekerTargetAreaRandomSpread",0.0f);
 		deltaDistance = formation.attributes.GetFloat("SeekerKeyFrameDeltaDistance",2.0f);
@@ -99,9 +99,9 @@ public class CPUMover_Seeker : CPUMover
 		// its value.
 		looper = !formation.attributes.HasAttribute("SeekerKeyFrameModePingPong");
 		
-		// -1 is the "no key frames" marker. Any other count, including 0, turns key framing on and
+		// -1 is the "no key frames" marker. Any positive count turns key framing on and
 		// allocates that many frames.
-		if(keyFrameCount!=-1){
+		if(keyFrameCount>0){
 			keyFramer = true;
 			keyFrames = new SeekerKeyFrame[keyFrameCount];
 			for (int i = 0; i < keyFrameCount;i++){
@@ -250,7 +250,7 @@ public class CPUMover_Seeker : CPUMover
 					}
 					
 					if (currentIndex >= keyFrameCount && !looper){
-						currentIndex = keyFrameCount-2;
+						currentIndex = Mathf.Max(keyFrameCount-2, 0);
 						indexMover = -1;
 					}
 					state = seekerStates.seeking;
