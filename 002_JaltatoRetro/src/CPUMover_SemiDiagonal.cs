@@ -75,7 +75,7 @@ public class CPUMover_SemiDiagonal : CPUMover
 				float inc = 100 * Time.deltaTime;
 				// The sign is flipped and the speed doubled, so the diagonal leg runs back against
 				// the original heading.
-				gameObject.transform.Translate(0,0,speed * 2.0f* (formation.horizontalDirection * -1));
+				gameObject.transform.Translate(0,0,speed * 2.0f* -1);
 				_countRot += inc;
 				
 				if (_countRot>180){
