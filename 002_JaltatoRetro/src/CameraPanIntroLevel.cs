@@ -24,9 +24,9 @@ public class CameraPanIntroLevel : MonoBehaviour
 	void Update () 
 	{
 		myX += k * Time.deltaTime;
-		if (myX >= deltaXPos)
+		if ((k > 0 && myX >= deltaXPos) || (k < 0 && myX <= 0))
 		{
-			// At deltaXPos, k flips sign and is added once at once, so with k 10 myX is pulled
+			// At deltaXPos or back at the start, k flips sign and is added once at once, so with k 10 myX is pulled
 			// back by 10.
 			k = - k;
 			myX += k;
