@@ -8,6 +8,7 @@
 using UnityEngine;
 using System.Text;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class CommonUtils
 {
@@ -143,7 +144,7 @@ public class CommonUtils
         str = str.Replace("&ensp;", "\u2002");
         str = str.Replace("&emsp;", "\u2003");
         
-        str = str.Replace("&apos;", "´"); // apostrophe
+        str = str.Replace("&apos;", "'"); // apostrophe
         str = str.Replace("&br;", "\n\r");
 
         return str;
@@ -251,21 +252,21 @@ public class CommonUtils
         // Components are 0–255 values in r,g,b,a order, so "255,0,0,255" gives opaque red
         // (1,0,0,1).
         string[] data = colorString.Split(',');
-        return new Color(float.Parse(data[0]) / 255f,
-                        float.Parse(data[1]) / 255f,
-                        float.Parse(data[2]) / 255f,
-                        float.Parse(data[3]) / 255f);
+        return new Color(float.Parse(data[0], CultureInfo.InvariantCulture) / 255f,
+                        float.Parse(data[1], CultureInfo.InvariantCulture) / 255f,
+                        float.Parse(data[2], CultureInfo.InvariantCulture) / 255f,
+                        float.Parse(data[3], CultureInfo.InvariantCulture) / 255f);
     }
 
     public static Vector3 GetVector3FromCSV(string vectorString)
     {
         // Expects three comma-separated floats, e.g. "1,2.5,0" gives (1, 2.5, 0). float.Parse uses
-        // the current culture's decimal separator.
+        // the invariant culture's decimal separator.
         string[] data = vectorString.Split(',');
 
         return new Vector3(
-                        float.Parse(data[0]),
-                        float.Parse(data[1]),
-                        float.Parse(data[2]));
+                        float.Parse(data[0], CultureInfo.InvariantCulture),
+                        float.Parse(data[1], CultureInfo.InvariantCulture),
+                        float.Parse(data[2], CultureInfo.InvariantCulture));
     }
 }
