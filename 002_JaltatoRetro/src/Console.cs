@@ -134,6 +134,11 @@ public class Console : MonoBehaviour
                 offsetY = Mathf.Clamp(offsetY, 0, label.h - labH);
                 label.y = - (label.h - labH) + offsetY;
             }
+            else
+            {
+                offsetY = 0;
+                label.y = 12;
+            }
         }
     }
     /// <summary>
