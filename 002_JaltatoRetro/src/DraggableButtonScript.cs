@@ -19,7 +19,7 @@ public class DraggableButtonScript : DroppableButtonScript {
 	public override void Start () {
 	    base.Start();
 	    // Recorded after base.Start so the rest position is the one at startup; it is taken again
-	    // on every press.
+	    // on a press while updates are paused.
 	    _originalPosition = this.transform.position;
 	}
 	
@@ -43,7 +43,9 @@ public class DraggableButtonScript : DroppableButtonScript {
 	}
 
 	public override void hMouseDown(){
-		_originalPosition = this.transform.position;
+		if (!_enabledUpdate){
+			_originalPosition = this.transform.position;
+		}
 
 		_screenPoint = Camera.main.WorldToScreenPoint(gameObject.transform.position);
 		_dragOffset = gameObject.transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, _screenPoint.z));
