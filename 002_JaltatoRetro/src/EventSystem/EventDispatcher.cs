@@ -52,9 +52,8 @@ namespace EventSystem
 
         public void AddThisEventListenerAndDeleteOthers(string eventName, Event.EventDelegate function)
         {
-            // Dictionary.Add throws if the name already has listeners, so this method works only
-            // for a name not yet registered.
-            _events.Add(eventName, new Dictionary<Event.EventDelegate, Event>());
+            // Any listeners already registered for the name are dropped and replaced by this one.
+            _events[eventName] = new Dictionary<Event.EventDelegate, Event>();
             if (!_events[eventName].ContainsKey(function))
             {
                 _events[eventName].Add(function, new Event());
