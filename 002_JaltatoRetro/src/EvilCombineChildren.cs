@@ -21,11 +21,12 @@ public class EvilCombineChildren
         catch( UnityException )
         {
             Trace.LogError( resource.name );
+            return;
         }
         MeshFilter mf = go.GetComponent<MeshFilter>();
 
         //Off topic
-        System.Boolean hasCollider = false; // WILL ADD COLLIDER TO THE FATHER
+        System.Boolean hasCollider = false; // WILL ADD COLLIDER TO THE FATHER OR ITS COMBINED MESHES
         Collider collider = go.GetComponentInChildren<Collider>();
         if( collider != null )
         {
@@ -43,7 +44,7 @@ public class EvilCombineChildren
             hasRecieveShadows  = renderer.receiveShadows;
         }
 
-        int vertexOnMesh = mf.mesh.vertexCount;
+        int vertexOnMesh = mf.sharedMesh.vertexCount;
 
         // This is integer division, so the floor has no effect. For example, 5000 / 480 vertices
         // gives 10 instances per batch.
@@ -83,17 +84,26 @@ public class EvilCombineChildren
             i      = curMax;
             curMax = i;
 
-            // A fresh father is made after every batch, including the last one, so one extra empty
-            // child is always left under _father. The numbering also repeats: the first two
-            // fathers are both named "(father0)".
-            myGo = new GameObject( _prefab + "(father" + (idx) + ")" );
-            myGo.transform.parent = _father;
-            idx++;
+            // A fresh father is made after every batch that has more instances after it, numbered
+            // on from "(father0)".
+            if( i < nMax )
+            {
+                idx++;
+                myGo = new GameObject( _prefab + "(father" + (idx) + ")" );
+                myGo.transform.parent = _father;
+            }
         }
 
         // The template instance is only needed as a source for the mesh and settings, so it is
         // removed once all batches are built.
-        Object.Destroy( go );
+        if( Application.isPlaying )
+        {
+            Object.Destroy( go );
+        }
+        else
+        {
+            Object.DestroyImmediate( go );
+        }
     }
 
     /// <summary>
@@ -218,7 +228,17 @@ public class EvilCombineChildren
         {
             if( _addMeshCollider || _levelForceAllColliders == 2 )
             {
-                _father.AddComponent<MeshCollider>();
+                if( combines.Count == 1 )
+                {
+                    _father.AddComponent<MeshCollider>();
+                }
+                else
+                {
+                    foreach( Transform child in _father.transform )
+                    {
+                        child.gameObject.AddComponent<MeshCollider>();
+                    }
+                }
             }
         }
 
