@@ -133,7 +133,7 @@ public class EvilGui : MonoBehaviour
 				if(_cmp != null)
 				{
 					components.Remove(_cmp.name);
-					if(scannable.ContainsKey(_cmp.name))
+					if(scannable != null && scannable.ContainsKey(_cmp.name))
 					{
 						scannable.Remove(_cmp.name);
 					}
@@ -177,7 +177,7 @@ public class EvilGui : MonoBehaviour
 		{
 			Destroy(_cmp.gameObject);
 			components.Remove(_cmp.name);
-			if(scannable.ContainsKey(_cmp.name))
+			if(scannable != null && scannable.ContainsKey(_cmp.name))
 			{
 				scannable.Remove(_cmp.name);
 			}
