@@ -188,6 +188,7 @@ public class EvilGuiLabel:EvilGuiComponent
 		int inity = 0;
 		
 		int xmax = 0;
+		this.w = 0;
 		
 		// Glyph metrics are in the font's base size; sfactor scales them to fontSize, e.g. base 32
 		// and fontSize 16 give 0.5.
@@ -227,7 +228,7 @@ public class EvilGuiLabel:EvilGuiComponent
 			}
 			
 			xmax = Mathf.Max(new int[]{xmax, Mathf.RoundToInt((float)ch.height) + Mathf.RoundToInt((float)ch.yoffset), fontSize});
-			this.w = Mathf.Max(initx, Mathf.RoundToInt((float)ch.width));
+			this.w = Mathf.Max(new int[]{this.w, initx, Mathf.RoundToInt((float)ch.width)});
 		}
 		// Height uses the unscaled base size per line and is then scaled by sfactor together with
 		// the width.
