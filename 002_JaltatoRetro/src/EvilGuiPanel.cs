@@ -17,6 +17,7 @@ public class EvilGuiPanel:EvilGuiComponent
 	protected int texture_size_y;
 
 	private Color newColor;
+	private Material materialInstance;
 	
 	public static EvilGuiPanel create(string name, int x, int y, int w, int h)
 	{
@@ -346,7 +347,10 @@ public class EvilGuiPanel:EvilGuiComponent
 		newMesh.triangles= newTriangles;
 			
 		
+		if(materialInstance != null && materialInstance != guiMaterial)
+			Destroy(materialInstance);
 		this.renderer.material = guiMaterial;
+		materialInstance = this.renderer.material;
 		this.renderer.material.SetTexture("_Diffuse", guiSkin);
 		this.renderer.material.SetColor("_Color", newColor);
 		
