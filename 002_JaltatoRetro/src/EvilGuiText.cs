@@ -173,9 +173,9 @@ public class EvilGuiText:EvilGuiComponent
 			}
 			else if (c != '\n' && c != '\r')
 			{
-				// The check is made before appending, so the text can reach maxChars + 1
+				// The check is made before appending, so the text can reach at most maxChars
 				// characters.
-				if(actual.Length <= maxChars)
+				if(actual.Length < maxChars)
 					actual += c;
 			}
 			else
