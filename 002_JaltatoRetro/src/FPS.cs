@@ -23,7 +23,7 @@ public class FPS : MonoBehaviour {
 			// Resetting to 0 drops the overshoot past one second, so each shown count covers
 			// slightly more than a second.
 			elapsed=0;
-			if(this.guiText!=null){
+			if(gt!=null){
 				gt.text=fps.ToString();
 			}
 			fps=0;
