@@ -15,7 +15,10 @@ public class FixedPosToCamera : MonoBehaviour
     void Start()
     {
         this.myCam  = Camera.main;
-        this.camTrans = this.myCam.transform;
+        if( this.myCam != null )
+        {
+            this.camTrans = this.myCam.transform;
+        }
         this.myOffset = this.transform.position;
     }
 
