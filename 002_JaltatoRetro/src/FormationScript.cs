@@ -73,7 +73,7 @@ public class FormationScript : ShipScript, IAttributable
 			
 			// A forced position is placed relative to the right edge. A nonzero chunkOffset shifts
 			// it left by the distance from the right edge to chunkOffset.x.
-			if(def.ForcePosition && !shipView.logic.shipDef.ignoreFormationStartPosition){
+			if(mover != null && def.ForcePosition && !shipView.logic.shipDef.ignoreFormationStartPosition){
 				myTransform.localPosition = GetMyPosition();
 				if (chunkOffset != Vector3.zero)
 				{
@@ -106,10 +106,12 @@ public class FormationScript : ShipScript, IAttributable
 	protected void AddMover(){
 		Destroy(gameObject.GetComponent<CPUMover>());
 		// The mover type is chosen by name, as "CPUMover_" plus movement. An unknown name leaves
-		// mover null, and the next line then throws.
+		// mover null, and the error is logged.
 		mover = gameObject.AddComponent("CPUMover_" + movement) as CPUMover;
-		if (mover == null)
+		if (mover == null){
 			Trace.LogError("Check 'Movement' attribute in <Formation>");
+			return;
+		}
 			
 		mover.formation = this;
 	}
