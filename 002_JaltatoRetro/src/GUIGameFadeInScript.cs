@@ -252,16 +252,21 @@ public class GUIGameFadeInScript : MonoBehaviour
 			
 			if (!IsLose)
 			{
-				if(difficultyPanel!=null)
+				if(difficultyPanel!=null || bgimage != null)
 				{					
-					difficultyPanel.setColor(color);
-					difficultyText.setColor(color);
-					controlsPanel.setColor(color);
-					controlsText.setColor(color);
+					if (difficultyPanel != null)
+						difficultyPanel.setColor(color);
+					if (difficultyText != null)
+						difficultyText.setColor(color);
+					if (controlsPanel != null)
+						controlsPanel.setColor(color);
+					if (controlsText != null)
+						controlsText.setColor(color);
 					
+					// setAlpha also fades the help labels that sit on bgimage.
 					if (bgimage != null)
 					{
-						bgimage.setColor(color);
+						bgimage.setAlpha(color.a);
 					}
 						
 				}
