@@ -80,13 +80,13 @@ public class GenericSpawner : MonoBehaviour
         {
             if (this.coolDown <= 0f)
             {
-                // With -1 this goes to -2, and later spawns then stop.
-                spawnCount--;
+                // With -1 the count is left as is, so spawns stay unlimited.
+                if (spawnCount > 0) spawnCount--;
                 spawnMe();
                 if (changePhaseIfTriggered != String.Empty)
                 {
-                    // This clears the shared static phase for all spawners.
-                    phase = String.Empty;
+                    // This sets the shared static phase for all spawners.
+                    phase = changePhaseIfTriggered;
                 }
                 // With SpawnOnTriggerStay this sets how often spawns repeat while the ship stays
                 // in the trigger.
