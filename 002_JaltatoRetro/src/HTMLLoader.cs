@@ -19,12 +19,21 @@ public class HTMLLoader : IService, IDataLoader
 	public T Load<T>(string filePath)
 	{
 		FileStream fileStream = new FileStream(filePath,FileMode.Open);
-		XmlSerializer xmlSerializer=new XmlSerializer(typeof(T));
-		XmlReaderSettings readerSettings=new XmlReaderSettings();
-		readerSettings.XmlResolver=null;
-		XmlReader xmlReader=XmlReader.Create(fileStream,readerSettings);
-		object returnObj=xmlSerializer.Deserialize(xmlReader);
-		fileStream.Close();
+		object returnObj;
+		try
+		{
+			XmlSerializer xmlSerializer=new XmlSerializer(typeof(T));
+			XmlReaderSettings readerSettings=new XmlReaderSettings();
+			readerSettings.XmlResolver=null;
+			using (XmlReader xmlReader=XmlReader.Create(fileStream,readerSettings))
+			{
+				returnObj=xmlSerializer.Deserialize(xmlReader);
+			}
+		}
+		finally
+		{
+			fileStream.Close();
+		}
 		
 		return (T)returnObj;
 	}
