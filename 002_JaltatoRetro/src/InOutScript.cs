@@ -34,6 +34,9 @@ public class InOutScript : ShipScript {
 		
 		// Adds the component by class name; the result is null if that type is not an InOutScript.
 		InOutScript res = target.shipGameObject.AddComponent(def.ClassName) as InOutScript;
+		if ( res == null ) {
+			return null;
+		}
 		res.def = def;
 		res.shipView = target;
 		
