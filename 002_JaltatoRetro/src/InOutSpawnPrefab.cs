@@ -7,6 +7,7 @@
  */
 using UnityEngine;
 using System;
+using System.Globalization;
 
 public class InOutSpawnPrefab : InOutScript {
     private float elapsed;
@@ -45,19 +46,19 @@ public class InOutSpawnPrefab : InOutScript {
     public override void Start() {
         base.Start();
         prefabName = GetParam(PREFAB_NAME, "idle");
-        randomDelay = (float)Convert.ToDouble(GetParam(RANDOM_DELAY, "0"));
+        randomDelay = (float)Convert.ToDouble(GetParam(RANDOM_DELAY, "0"), CultureInfo.InvariantCulture);
         destroyOnEnd = GetParam(DESTROY_ON_END, "false") == "true";
         shutDownMover = GetParam(SHUTDOWN_MOVER, "true") == "true";
 
         // The parameter is only an upper bound: a value of 2 yields an actual delay anywhere
         // between 0 and 2 seconds.
         randomDelay = UnityEngine.Random.Range(0f, randomDelay);
-        prefabTimeout = (float)Convert.ToDouble(GetParam(PREFAB_TIMEOUT, "1"));
-        ghostTimeout = (float)Convert.ToDouble(GetParam(GHOST_TIMEOUT, "1"));
-        reGhostTimeout = (float)Convert.ToDouble(GetParam(REGHOST_TIMEOUT, "-1"));
+        prefabTimeout = (float)Convert.ToDouble(GetParam(PREFAB_TIMEOUT, "1"), CultureInfo.InvariantCulture);
+        ghostTimeout = (float)Convert.ToDouble(GetParam(GHOST_TIMEOUT, "1"), CultureInfo.InvariantCulture);
+        reGhostTimeout = (float)Convert.ToDouble(GetParam(REGHOST_TIMEOUT, "-1"), CultureInfo.InvariantCulture);
         // The default is the field's current value, 0 here, so without the parameter the ship
         // shows on the first frame after the delay.
-        invisibleTimeout = (float)Convert.ToDouble(GetParam(INVISIBLE_TIMEOUT, "" + invisibleTimeout));
+        invisibleTimeout = (float)Convert.ToDouble(GetParam(INVISIBLE_TIMEOUT, invisibleTimeout.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
 
         this.shipView.hideShip();
         this.shipView.logic.ghostMode = true;
