@@ -98,11 +98,11 @@ public bool inclinateZ;
 				float aa = Mathf.Sin(localTime * speed) * sinusoidalAmount + sinusoidalOffset;
 
 
-				// The sine term is added to dx every frame, even when the object has not moved, so
+				// The sine term is applied on top of dx every frame, even when the object has not moved, so
 				// the wobble carries on while it stands still.
-				dx = Mathf.Clamp(dx + aa, min, max);
+				float tiltX = Mathf.Clamp(dx + aa, min, max);
 
-				myTransform.localEulerAngles = new Vector3(dx, 0, dz) + myStartEuler;
+				myTransform.localEulerAngles = new Vector3(tiltX, 0, dz) + myStartEuler;
 
 
 		
