@@ -28,7 +28,7 @@ public class InclinatorPro : MonoBehaviour {
 
 
 
-				transform.rotation = Quaternion.Slerp(this.transform.rotation, Quaternion.LookRotation(target.transform.position) * Quaternion.Euler(0, 90, 0) * Quaternion.Euler(speed , 0,  0), Time.deltaTime * 1f);
+				transform.rotation = Quaternion.Slerp(this.transform.rotation, Quaternion.LookRotation(target.transform.position - transform.position) * Quaternion.Euler(0, 90, 0) * Quaternion.Euler(speed , 0,  0), Time.deltaTime * 1f);
 	}
 
 }
