@@ -241,13 +241,16 @@ public class InputProfileManager {
 
 			currentProfile.foreachBinding(delegate(string id, InputEntry entry){
 				string key = "Controls_" + profileName + "_" + id;
+				if(!PlayerPrefs.HasKey(key)){
+					return;
+				}
 				string xmlContent = PlayerPrefs.GetString(key);
 				
 				StringReader sr = new StringReader(xmlContent);
 				XmlSerializer xs = new XmlSerializer (entry.GetType());
 				
-				// A binding added after the save has no stored XML; deserializing an empty string
-				// throws, and the catch then discards the whole load, so nothing is applied.
+				// A binding added after the save has no stored XML; it is skipped above and keeps
+				// its current setting.
 				InputEntry entryReturned = (InputEntry)(xs.Deserialize(sr));
 				cntList.Add(entryReturned);
 			});
