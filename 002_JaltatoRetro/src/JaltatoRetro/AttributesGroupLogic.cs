@@ -33,8 +33,8 @@ namespace JaltatoRetro{
         }
 
         /// <summary>
-        /// Unknown names are created as Float 0 and added to _all only, so GetFloat still returns
-        /// its default for them.
+        /// Unknown names are created as Float 0 and added to _all and _floats, so GetFloat sees
+        /// them.
         /// </summary>
         public AttributeLogic GetAttribute(string attributeName){
             if(!this._all.ContainsKey(attributeName)){
@@ -46,6 +46,7 @@ namespace JaltatoRetro{
                 AttributeLogic logic = AttributeLogic.CreateFromDef(def);
                 logic.floatValue = 0;
                 this._all[attributeName] = logic;
+                this._floats[attributeName] = logic;
             }
             return this._all[attributeName];
         }
@@ -69,12 +70,12 @@ namespace JaltatoRetro{
         }
 
         /// <summary>
-        /// Creates a bare attribute with no def in _floats only; RevertToDef or CopyFrom on it
-        /// would fail on the null def.
+        /// Missing attributes are created through GetAttribute, so they have a def and are in
+        /// _all as well as _floats.
         /// </summary>
         public void SetFloat(string attributeName, float val){
             if(!this._floats.ContainsKey(attributeName)){
-                AttributeLogic logic = new AttributeLogic();
+                AttributeLogic logic = this.GetAttribute(attributeName);
                 logic.name = attributeName;
                 logic.floatValue = val;
                 this._floats[attributeName] = logic;
@@ -130,12 +131,13 @@ namespace JaltatoRetro{
         }
 
         /// <summary>
-        /// Only a literal "0" is skipped; "0.0" still divides, giving infinity or NaN.
+        /// Any value equal to zero is skipped.
         /// </summary>
         public void DivAttribute(string attributeName, string val){
-            if(val.Trim() == "0") return;
+            float divisor = float.Parse(val);
+            if(divisor == 0) return;
 
-            this.GetAttribute(attributeName).floatValue /= float.Parse(val);
+            this.GetAttribute(attributeName).floatValue /= divisor;
         }
 
         public void SetAttribute(string attributeName, string val){
