@@ -327,6 +327,8 @@ namespace JaltatoRetro {
             _active=true;
             // Hit count is reset so pierce limits apply per firing, not per pooled object.
             _numberOfHit = 0;
+            _lifeTime = 0;
+            _mustDestroy = false;
         }
         
         /// <summary>
