@@ -21,9 +21,8 @@ namespace JaltatoRetro{
         /// Initialize this instance.
         /// </summary>
         public override void Initialize(){
-            // base.Initialize is not called here, so no collider is created and originalScale and
-            // mobile are not set by Initialize.
-            CreateGameObjects();
+            // base.Initialize creates the game objects, the collider and stores originalScale and mobile.
+            base.Initialize();
 
         }
 
