@@ -48,6 +48,7 @@ namespace JaltatoRetro
             BelnoTec.SetActiveRecursively(_bulletGO, true);
             _lifeTime = 0f;
             _mustDestroy = false;
+            _realSpeed = 0f;
         }
 
         /// <summary>
