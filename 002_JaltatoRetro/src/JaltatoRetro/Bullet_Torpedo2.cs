@@ -49,6 +49,7 @@ namespace JaltatoRetro
             _bulletGO.active = true;
             BelnoTec.SetActiveRecursively(_bulletGO, true);
             _lifeTime = 0;
+            _realSpeed = 0;
             _mustDestroy = false;
         }
 
