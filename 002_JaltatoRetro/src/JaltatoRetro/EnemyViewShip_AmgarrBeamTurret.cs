@@ -61,8 +61,8 @@ namespace JaltatoRetro
             }
             if (actual.Def.ID == "PLAYER_IN_AREA_3")
             {
-                // Sways with a cosine of game time and drifts 20 units per second to the left.
-                this._shipGameObject.transform.Rotate(0, 2* Mathf.Cos(Time.time), 0);
+                // Sways with a cosine of game time, 2 degrees a frame at 60 frames a second, and drifts 20 units per second to the left.
+                this._shipGameObject.transform.Rotate(0, 120 * Mathf.Cos(Time.time) * Time.deltaTime, 0);
                 this._shipGameObject.transform.Translate(-20 * Time.deltaTime, 0, 0);
                 
                 this._head.transform.Rotate(0, (2000) * Time.deltaTime, 0);
