@@ -30,6 +30,7 @@ namespace JaltatoRetro
 		public GUI2DTouchArea(Rect rectangle)
 		{
 			_rectangle = rectangle;
+			_touchUniqueID = -1;
 			GUI2DTouchAreaManager.Self.Add(this);
 		}
 		
