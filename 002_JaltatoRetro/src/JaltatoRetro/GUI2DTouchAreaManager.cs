@@ -47,7 +47,7 @@ namespace JaltatoRetro
 				// coordinates, which Contains is given here.
 				Vector2 point=new Vector2(t.position.x,Screen.height-t.position.y);
 
-				foreach(GUI2DTouchArea area in _areas)
+				foreach(GUI2DTouchArea area in new List<GUI2DTouchArea>(_areas))
 				{
 					bool contains=area.Contains(point);
 
