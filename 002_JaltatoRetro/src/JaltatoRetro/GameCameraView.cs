@@ -532,6 +532,7 @@ namespace JaltatoRetro
             // Both strings must parse as floats, or float.Parse throws. The culture is the current
             // one.
             _zoomTarget = new Vector2(float.Parse(val), float.Parse(time));
+            _zoomTime = 0;
         }
 
         Vector3 vCamPos;
