@@ -207,13 +207,16 @@ namespace JaltatoRetro
 				// add the shipscript shooter
 				//
 				Type type = ReflectionUtils.GetTypeUsingAssembly(logic.shipDef.ShooterScript.ClassName, this);
-				// Unlike the mover, the shooter type is not null-checked. A ShooterScript class
-				// name that cannot be resolved reaches AddComponent with null.
-				ShipScript script = _shipGameObject.AddComponent(type) as ShipScript;
-
-				if (script != null)
+				// As with the mover, the shooter script is added only when its class name
+				// resolves to a type.
+				if (type != null)
 				{
-					script.shipView = this;
+					ShipScript script = _shipGameObject.AddComponent(type) as ShipScript;
+
+					if (script != null)
+					{
+						script.shipView = this;
+					}
 				}
 			}
 
@@ -478,7 +481,7 @@ namespace JaltatoRetro
 			// ACHIVEMENT SPECIALI
 			//
 
-			if (this is PlayerViewShip  && !JaltatoRetroGame.destroying && !LevelLogic.current.exitFromLevel)
+			if (this is PlayerViewShip  && !JaltatoRetroGame.destroying && (LevelLogic.current == null || !LevelLogic.current.exitFromLevel))
 			{
 				float levelTime = -1f;
 				if (LevelLogic.current != null)
@@ -1033,12 +1036,8 @@ namespace JaltatoRetro
 			WeaponLogic_Base weaponLogic = otherCollidableBullet.owner.logic;
 			GenericLogicShip ownerLogic = otherCollidableBullet.owner.myShip.logic;
 
-			// The PointsOnHit attribute is cached from the first weapon that hit this ship. Later
-			// hits from a different weapon still use that first weapon's value.
-			if (pointsOnHit == null)
-			{
-				pointsOnHit = weaponLogic.attributes.GetAttribute("PointsOnHit");
-			}
+			// The PointsOnHit attribute is read from the weapon that made this hit.
+			pointsOnHit = weaponLogic.attributes.GetAttribute("PointsOnHit");
 
 			if (!logic.shipDef.DontAddPointsOnHit && ownerLogic is PlayerLogicShip)
 			{
@@ -1702,11 +1701,11 @@ namespace JaltatoRetro
 				return false;
 			}
 
-			// An unknown chunk is reported here, but execution then continues to the dictionary
-			// indexer below.
+			// An unknown chunk is reported here and counts as no exit.
 			if (!LevelView.current.chunks.ContainsKey(id))
 			{
 				ScriptManager.Error("chunk with id=" + id + " not found");
+				return false;
 			}
 
 			ChunkView chunk = LevelView.current.chunks[id];
