@@ -552,7 +552,7 @@ namespace JaltatoRetro
 				skip.setSkin("SkipLabel");
 				skip.setAlignment( EvilGuiComponent.Align.Bottom, EvilGuiComponent.Align.Right);
                 script = dpanel.text.gameObject.AddComponent<TextTypingFxNEWGUIScript>();
-                script.restart(_introStepDef.Text);
+                script.restart(Localization.Self.Get(_introStepDef.Text));
 
             }
 
