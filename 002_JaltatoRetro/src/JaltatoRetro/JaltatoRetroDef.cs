@@ -141,12 +141,13 @@ namespace JaltatoRetro
 				try 
 				{
 					_shipsByID[xta.key] = XMLLoader.Self.LoadFromString<GenericShipDef>(xta.xmlString, xta.key);
-					// A ship whose Initialize throws stays in the cache uninitialized, because the
-					// assignment above has already run.
+					// A ship whose Initialize throws is dropped from the cache again in the catch
+					// below, so GetShipDef loads it anew.
 					_shipsByID[xta.key].Initialize();
 				} 
 				catch 
 				{
+					_shipsByID.Remove(xta.key);
 					continue;
 				}
 			}
@@ -165,6 +166,7 @@ namespace JaltatoRetro
 				catch 
 				{
 					Debug.Log("FUCKED WAVE!!!!!!!!!");
+					_wavesByID.Remove(xta.key);
         				continue;
 				}
 			}
