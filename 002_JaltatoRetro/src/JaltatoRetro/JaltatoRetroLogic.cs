@@ -234,9 +234,9 @@ namespace JaltatoRetro
 		// COMPOUND
 		public void WinToNextLevel()
 		{
-			// NEXTLEVELNAME holds the level just won, as stored by the last Win call, and is used
+			// LEVELNAME holds the level being played, as stored when it was started, and is used
 			// here to look up the one after it.
-			string nextLevelName=JaltatoRetroDef.Self.GetNextLevelName(JaltatoRetroDef.Self.GetLevelFolder(),JaltatoRetroLogicState_LevelOutro_Win.NEXTLEVELNAME);
+			string nextLevelName=JaltatoRetroDef.Self.GetNextLevelName(JaltatoRetroDef.Self.GetLevelFolder(),JaltatoRetroLogicState_Game.LEVELNAME);
 			Win(nextLevelName);
 		}
 		
@@ -389,6 +389,7 @@ namespace JaltatoRetro
 			
 			_backToMenuModal.Destroy();
 			_backToMenuModal=null;
+			JaltatoRetroGame.current.Resume();
 			
 			((JaltatoRetroLogicState)StateManager.Current).ChangeDelay(typeof(JaltatoRetroLogicState_LevelOutro_Lose),2f);
 			
