@@ -52,6 +52,11 @@ namespace JaltatoRetro
 
 		public void restart()
 		{
+			if (_level != null)
+			{
+				ApplicationManager.Stop(_level);
+				_level = null;
+			}
 			Initialize();
 		}
 
