@@ -36,9 +36,9 @@ namespace JaltatoRetro
 		{
 			get
 			{
-				// float.Parse uses the current culture, so "0.5" can fail on systems that use a
+				// Parsed with the invariant culture, so "0.5" reads the same on systems that use a
 				// comma as decimal separator.
-				return float.Parse(valueString);
+				return float.Parse(valueString, System.Globalization.CultureInfo.InvariantCulture);
 			}
 		}
 	}
