@@ -328,6 +328,7 @@ namespace JaltatoRetro
 			// LASTSUM and LASTMUL are static accumulators shared by all badges; reset here so the
 			// previous level's totals don't leak in.
 			JaltatoRetroBadgeLogic.LASTSUM=0;
+			JaltatoRetroBadgeLogic.LASTMUL=1;
 			
 			
 			foreach (JaltatoRetroBadgeLogic badge in badges)
@@ -584,9 +585,9 @@ namespace JaltatoRetro
 			}
 			
 			EvilLogger.log("JaltatoRetroState.IsLocked:mid",LogMode.warning);
-			// A substring test, so a level name that sits inside another stored name also counts
-			// as unlocked.
-			bool ret=!(EvilPlayerPrefs.GetString(LOCKCSV_PLAYERPREFSNAME).Contains(levelName));
+			// A whole-entry test on the stored list, so only a level name stored in its own entry
+			// counts as unlocked.
+			bool ret=!contained(levelName,EvilPlayerPrefs.GetString(LOCKCSV_PLAYERPREFSNAME).Split(','));
 			EvilLogger.log("JaltatoRetroState.IsLocked:end",LogMode.warning);
 			return ret;
 				
@@ -597,8 +598,8 @@ namespace JaltatoRetro
 			for (int i=0;i<_strings.Length;i++)
 			{
 				
-				// Compares after trimming and ignoring case; the Contains test in IsLocked is
-				// case-sensitive.
+				// Compares after trimming and ignoring case; IsLocked uses it for both the merge
+				// and the final lock test.
 				if (_s.ToUpper().Trim()==_strings[i].ToUpper().Trim())
 				{
 					return true;
