@@ -75,6 +75,12 @@ public class JaltatoRetroView : Stateable, IProcess
 
     public void Destroy()
     {
+        IJaltatoInputManager iInput = ApplicationManager.Services.Get<IJaltatoInputManager> () as IJaltatoInputManager;
+        if (iInput != null)
+        {
+            iInput.OnChangeGraphicsStyle -= new IJaltatoInputManagerEvent(hGraphicsStyleSwitch);
+        }
+        _parentGame.logic.onChangeState -= hLogicChangedState;
     }
 
     public void hLogicChangedState (JaltatoRetroLogic sender)
