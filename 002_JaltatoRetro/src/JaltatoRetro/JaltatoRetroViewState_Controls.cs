@@ -38,8 +38,9 @@ namespace JaltatoRetro
 		/// </summary>
 		public override void Destroy ()
 		{
-			// Base Destroy is not called, so the view container and GUI layer stay.
+			// Base Destroy releases the view container and GUI layer.
 			menu.Destroy ();
+			base.Destroy ();
 		}
 		/// <summary>
 		/// Hs the configure keyboard.
