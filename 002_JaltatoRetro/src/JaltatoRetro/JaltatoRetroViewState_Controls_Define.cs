@@ -247,6 +247,7 @@ namespace JaltatoRetro
             
             ipfman.onLearningPass -= onLearningPass;
             ipfman.onLearningInvalidKey -= onLearningInvalidKey;
+            base.Destroy();
         }
         
         public override void Update()
@@ -457,6 +458,8 @@ namespace JaltatoRetro
                 Easing.easeFloat(0, 1, 1, EasingType.OutCubic).setOnEasingProgressFloat(
                     delegate(Easing es, float val)
                     {
+                        // A close that completes during the fade has cleared the splash.
+                        if (blackScreen == null || text == null || title == null) return;
                         blackScreen.setAlpha(val/1.2f);
                         text.setAlpha(val);
                         title.setAlpha(val);
@@ -529,11 +532,14 @@ namespace JaltatoRetro
             ).setOnEasingComplete(
                 delegate()
                 {
-                    // blackScreen, text and title still point at the destroyed components. A later
-                    // message() call sees blackScreen as non-null and takes the cross-fade path.
+                    // blackScreen, text and title are cleared so a later message() call builds the
+                    // splash again instead of taking the cross-fade path.
                     EvilGui.instance().destroyGuiComponent("GUIConfig", "splashBlackScreen");
                     EvilGui.instance().destroyGuiComponent("GUIConfig", "splashText");
                     EvilGui.instance().destroyGuiComponent("GUIConfig", "splashTitle");
+                    blackScreen = null;
+                    text = null;
+                    title = null;
                     
                     Easing.easeFloat(0, 1, 0.5f, EasingType.OutCubic).setOnEasingProgressFloat(
                         delegate(Easing es, float val)
@@ -581,7 +587,7 @@ namespace JaltatoRetro
             ).setOnEasingComplete(
                 delegate()
                 {
-                    title.setText(newMessage);
+                    if (title != null) title.setText(newMessage);
                 }
             );
             
@@ -610,7 +616,7 @@ namespace JaltatoRetro
             ).setOnEasingComplete(
                 delegate()
                 {
-                    title.setText(oText);
+                    if (title != null) title.setText(oText);
                 }
             ).setDelay(duration2+duration1+duration3);
             
