@@ -143,18 +143,21 @@ namespace JaltatoRetro
 		protected void NextMode()
 		{
 			// Every mode or board change fetches from the start again with range 0 to 10.
+			if(connecting != null) return;
 			setLeaderboardParams(leaderBoardName, getNextMode(), 0, 10);
 			drawLeaderBoard();
 		}
 		
 		protected void OnLeft()
 		{
+			if(connecting != null) return;
 			setLeaderboardParams(getPrevLeaderboard(), leaderBoardRequestType, 0, 10);
 			drawLeaderBoard();
 		}
 
 		protected void OnRight()
 		{
+			if(connecting != null) return;
 			setLeaderboardParams(getNextLeaderboard(), leaderBoardRequestType, 0, 10);
 			drawLeaderBoard();
 		}
@@ -261,7 +264,7 @@ namespace JaltatoRetro
 				EvilGuiButton nextButton = EvilGuiButton.create(_guiName + ".nextButton", Localization.Self.Get("Next"), 0, 32, 280, 128, pnBg,
 					EvilGuiComponent.Align.Top, EvilGuiComponent.Align.Right);
 				nextButton.setSkin("ButtonSimpleR");
-				nextButton.moveFrom(0.4f, btnGlobal.x, btnGlobal.y - 200);
+				nextButton.moveFrom(0.4f, nextButton.x, nextButton.y - 200);
 				
 							
 				lbtitle = EvilGuiLabel.create(_guiName + ".title", getLeaderboardTitle(), 0, 8, pnBg,
@@ -302,7 +305,10 @@ namespace JaltatoRetro
 				// when the last slide ends.
 				DeleteAllRows().setOnEasingComplete(delegate() {
 					EvilGui.instance().destroyGui(_guiName + "_row");
-					DrawAllRows(results);
+					if(!exiting)
+					{
+						DrawAllRows(results);
+					}
 				});
 			}
 		}
