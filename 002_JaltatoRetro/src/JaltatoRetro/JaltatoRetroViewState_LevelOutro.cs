@@ -79,12 +79,12 @@ namespace JaltatoRetro
             #region 3D Gadget
 
             // The background is built from the captured frame only when one exists. The fade-in
-            // tween below still reads _backGround, so with no capture that tween callback hits a
-            // null reference.
+            // tween below skips _backGround when no capture exists.
             if (CameraManager.screenShotTexture != null)
             {
                 // ReadPixels copies from the active render texture, so the capture must be made
                 // active before the read.
+                RenderTexture previousActive = RenderTexture.active;
                 RenderTexture.active = CameraManager.screenShotTexture;
                 if (CameraManager.screenShotTexture == null)
                 {
@@ -93,6 +93,7 @@ namespace JaltatoRetro
                 Texture2D tex1 = new Texture2D(CameraManager.screenShotTexture.width, CameraManager.screenShotTexture.height);
                 Rect textureRect = new Rect(0, 0, CameraManager.screenShotTexture.width, CameraManager.screenShotTexture.height);
                 tex1.ReadPixels(textureRect, 0, 0);
+                RenderTexture.active = previousActive;
                 tex1.Apply();
                 _backGround = GUI3DGadget.CreateScale9("Box_Background", tex1, new Rect(10, 10, 44, 44), 0.1f, new Vector3(0, 0, 0), Vector3.zero, Vector3.one, null);
                 _backGround.Set2DRect(new Rect(0, 0, (float)Screen.width / 3, (float)Screen.height / 3));
@@ -248,7 +249,10 @@ namespace JaltatoRetro
             Easing.easeFloat(0, 1, 1, EasingType.InOutQuintic).setOnEasingProgressFloat(
                 delegate(Easing es, float val)
                 {
-                    _backGround.GameObject.renderer.material.color = new Color(val, val, val, val);
+                    if (_backGround != null)
+                    {
+                        _backGround.GameObject.renderer.material.color = new Color(val, val, val, val);
+                    }
                     blackScreen.setColor(new Color(0, 0, 0, val));
                     missionStatusLabel.setColor(new Color(1, 1, 1, val * 0.70f));
                     Color gColor = new Color(1, 1, 1, val * 0.70f);
