@@ -178,6 +178,21 @@ public class MenuTests : IDisposable
 	}
 
 	[Fact]
+	public void AWindowModeToggledBeforeTheLanguageChangesIsKeptAndSaved()
+	{
+		NewStart();
+		Press("DownArrow", "Return");
+		Program.Step("wait 60");
+		Press("DownArrow", "DownArrow", "RightArrow", "DownArrow", "DownArrow", "DownArrow", "DownArrow", "RightArrow");
+		Shows("Fullscreen", "Language German");
+		Press("Escape", "Return");
+		Program.Step("wait 150");
+		NewStart("Intro");
+		Program.Step("wait 400");
+		Assert.True(Screen.fullScreen);
+	}
+
+	[Fact]
 	public void KeyboardBindingsLearnedWithLAreSavedAndTheShipMovesAndFiresOnThemAfterANewStart()
 	{
 		NewStart();

@@ -181,13 +181,12 @@ namespace JaltatoRetro
         /// </summary> 
         public void redrawMenu()
         {
-            string resLabel = Screen.width + "x" + Screen.height;
-            string fsLabel = Screen.fullScreen ? Localization.Self.Get("Menu_Options_Fullscreen") : Localization.Self.Get("Menu_Options_Windowed");
-            // The live screen window mode overwrites both the selected and the starting status,
-            // which drops any pending toggle; language callbacks call this, so changing language
-            // after toggling window mode cancels that toggle.
-            this.fullScreenStatus = this.startingFullScreenStatus = Screen.fullScreen;
-            string qualityLabel = QualitySettings.names[QualitySettings.GetQualityLevel()];
+            string resLabel = (this.selectedResolution >= 0 && this.selectedResolution < this.availableResolutions.Count) ? this.availableResolutions[this.selectedResolution].width + "x" + this.availableResolutions[this.selectedResolution].height : Screen.width + "x" + Screen.height;
+            string fsLabel = this.fullScreenStatus ? Localization.Self.Get("Menu_Options_Fullscreen") : Localization.Self.Get("Menu_Options_Windowed");
+            // The live screen window mode refreshes only the starting status, so a pending
+            // toggle survives the language callbacks that call this.
+            this.startingFullScreenStatus = Screen.fullScreen;
+            string qualityLabel = (this.selectedQuality >= 0 && this.selectedQuality < this.availableQuality.Count) ? this.availableQuality[this.selectedQuality] : QualitySettings.names[QualitySettings.GetQualityLevel()];
             // button menu
             EvilGui.instance().getComponent<EvilGuiButton>("Difficulty").labelScript.setText(Localization.Self.Get("Menu_Options_Difficulty") + " " + Localization.Self.Get(this.actualDifficultyName));
             EvilGui.instance().getComponent<EvilGuiButton>("Resolution").labelScript.setText(Localization.Self.Get("Menu_Options_Screen") + " " + resLabel);
@@ -365,13 +364,16 @@ namespace JaltatoRetro
         public void hResCallbackLeft(Vector3 coords, EvilGuiComponent cmp)
         {
             this.selectedResolution--;
-            // With an empty list this gives -1, and indexing the list at -1 then throws.
+            // With an empty list this gives -1, and the label update is then skipped.
             if (this.selectedResolution < 0)
             {
                 this.selectedResolution = this.availableResolutions.Count - 1;
             }
-            string resLabel = "" + Localization.Self.Get("Menu_Options_Screen") + " " + this.availableResolutions[this.selectedResolution].width + "x" + this.availableResolutions[this.selectedResolution].height;
-            ((EvilGuiButton)cmp).labelScript.setText(resLabel);
+            if (this.selectedResolution >= 0)
+            {
+                string resLabel = "" + Localization.Self.Get("Menu_Options_Screen") + " " + this.availableResolutions[this.selectedResolution].width + "x" + this.availableResolutions[this.selectedResolution].height;
+                ((EvilGuiButton)cmp).labelScript.setText(resLabel);
+            }
         }
         #endregion
 
@@ -423,9 +425,10 @@ namespace JaltatoRetro
         public void hModalNo(Vector3 coords, EvilGuiComponent cmp)
         {
             this._applyModal.Destroy();
-            // Dropping the resolution choice leaves the window mode as selected, so saveAndClose
-            // still stores the toggled window mode.
+            // Dropping the choice restores both the resolution and the window mode, so
+            // saveAndClose stores the mode the screen keeps.
             this.selectedResolution = this.startingRes;
+            this.fullScreenStatus = this.startingFullScreenStatus;
             this.saveAndClose();
             JaltatoRetroGame.current.Resume();
         }
