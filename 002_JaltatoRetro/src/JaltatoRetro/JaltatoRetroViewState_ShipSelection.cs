@@ -299,7 +299,7 @@ namespace JaltatoRetro
 
 			// OK is ignored for the first half second of the view, so a press that opened this
 			// screen cannot select a ship right away.
-			if (_viewTime > 0.5f && AccessibilityManager.currentKeyb.OnOk())
+			if (!_readyGo && _viewTime > 0.5f && AccessibilityManager.currentKeyb.OnOk())
 			{
 				// turn on lights
 				ShipSelEngineController eng = _shipsGOs[_selectedIndex].GetComponent<ShipSelEngineController>();
@@ -617,6 +617,7 @@ namespace JaltatoRetro
 		}
 		public void hTap()
 			{
+			if (_readyGo) return;
 			_readyGo = true;
 			
 			// This framing matches case 2 of the random launch shot. It applies until the next
