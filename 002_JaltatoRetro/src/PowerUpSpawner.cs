@@ -38,7 +38,7 @@ public class PowerUpSpawner : GenericSpawner
         
         JaltatoRetro.PowerUpView pwup = LevelLogic.current.SpawnPowerUpOnTransform(powerupString, transform);
         // The destroyer gets a reference back to this power-up view.
-        pwup._powerUpGO.AddComponent<PowerupDestroyer>().pwup = pwup;
+        if (pwup != null) pwup._powerUpGO.AddComponent<PowerupDestroyer>().pwup = pwup;
         Debug.Log("Spawning!");
         this.spawned = true;
     }

@@ -567,9 +567,12 @@ namespace JaltatoRetro
 
         public PowerUpView SpawnPowerUpOnGameObject(string powerUpFileName, string placeHolderGameObject)
         {
-            // These placement helpers dereference the result without a null check, so a failed
-            // spawn, or a missing placeholder, throws here.
+            // A failed spawn returns null here; a missing placeholder still throws.
             PowerUpView powerUpView = SpawnPowerUp(powerUpFileName);
+            if (powerUpView == null)
+            {
+                return null;
+            }
             powerUpView._powerUpGO.transform.position = UnityEngine.GameObject.Find(placeHolderGameObject).transform.position;
 
             return powerUpView;
@@ -578,6 +581,10 @@ namespace JaltatoRetro
         public PowerUpView SpawnPowerUpOnTransform(string powerUpFileName, UnityEngine.Transform placeHolderGameObject)
         {
             PowerUpView powerUpView = SpawnPowerUp(powerUpFileName);
+            if (powerUpView == null)
+            {
+                return null;
+            }
             powerUpView._powerUpGO.transform.position = placeHolderGameObject.position;
             return powerUpView;
         }
@@ -586,6 +593,10 @@ namespace JaltatoRetro
         public PowerUpView SpawnPowerUpAtChunk(string powerUpFileName, string chunkID, string verticalOffset)
         {
             PowerUpView powerUpView = SpawnPowerUp(powerUpFileName);
+            if (powerUpView == null)
+            {
+                return null;
+            }
             powerUpView._powerUpGO.transform.position = new UnityEngine.Vector3(LevelView.current.GetChunkPositionByID(chunkID).x, 0, float.Parse(verticalOffset));
             return powerUpView;
         }
@@ -593,11 +604,15 @@ namespace JaltatoRetro
         public PowerUpView SpawnPowerUpAtRelativeChunk(string powerUpFileName, string chunkDelta, string verticalOffset)
         {
             PowerUpView powerUpView = SpawnPowerUp(powerUpFileName);
+            if (powerUpView == null)
+            {
+                return null;
+            }
 
             int delta = int.Parse(chunkDelta);
-            // Unlike GetRealativeChunk, this neither clamps the id nor falls back when there is no
-            // current player chunk.
-            int chunkID = int.Parse(ChunkColliderScript.CurrentPlayerChunk.Def.ID) + delta;
+            // The id is resolved through GetRealativeChunk, so it is clamped and falls back to the
+            // default base when there is no current player chunk.
+            int chunkID = GetRealativeChunk(string.Empty + delta);
             
             powerUpView._powerUpGO.transform.position = new UnityEngine.Vector3(LevelView.current.GetChunkPositionByID(string.Empty + chunkID).x, 0, float.Parse(verticalOffset));
             return powerUpView;
