@@ -147,13 +147,15 @@ namespace JaltatoRetro
         float[] everyRandomLastTime = new float[50];
 
         /// <summary>
-        /// Clears Delay checkpoints so they can fire again. Achievement checkpoints and the
-        /// ExecuteEvery slots are kept.
+        /// Clears Delay checkpoints so they can fire again, and re-arms the ExecuteEvery slots and
+        /// the timed achievement countdown. Achievement checkpoints are kept.
         /// </summary>
         public void Restart()
         {
             _time = 0;
             _delayCheckPoints = new Dictionary<int, bool>();
+            lastTime = new float[50];
+            delayLastTimedAchievement = -1;
         }
 
         public bool ExecuteEveryRandom(string minVal, string maxVal, string stimer)
