@@ -106,9 +106,10 @@ namespace JaltatoRetro {
             if(changedView) {
                 _allships.Clear( );
                 foreach(WaveLogic wave in this.logic.waves) {
-                    // Unlike the check above, this loop does not skip null waves or waves with no
-                    // view.
-                    _allships.AddRange(wave.view.shipViews);
+                    // As in the check above, null waves and waves with no view are skipped.
+                    if(wave != null && wave.view != null) {
+                        _allships.AddRange(wave.view.shipViews);
+                    }
                 }
             }
 
@@ -124,6 +125,12 @@ namespace JaltatoRetro {
             foreach(RailView rail in _rails.Values) {
                 ApplicationManager.Stop(rail);
             }
+
+            // A dialogue that has ended has already stopped itself.
+            if(_lastDialogue != null && ApplicationManager.Processes.Contains(_lastDialogue)) {
+                ApplicationManager.Stop(_lastDialogue);
+            }
+            _lastDialogue = null;
 
             // Iterates over a copy so the list can change while objects are being destroyed.
             GameObject[] clonedObjects = _objectsToDestroy.ToArray();
@@ -186,15 +193,21 @@ namespace JaltatoRetro {
 
             for(int i = 0 , n = transform.childCount; i < n ; i++) {
                 Transform t = transform.GetChild(i);
-                SetUpCollider(t,true);
+                SetUpCollider(t, ignoreTransformName || transform.name.Contains("collider"));
             }
         }
 
         public void SetUpRails() {
+            if(_levelGameObject == null) {
+                return;
+            }
             SetUpRailNodes(_levelGameObject.transform);
         }
 
         public void SetUpNavPaths( ) {
+            if(_levelGameObject == null) {
+                return;
+            }
 			PathScript[] pathScripts =  _levelGameObject.transform.GetComponentsInChildren<PathScript>();
 			foreach(PathScript pathScript in pathScripts) {
                 //we recreate all the path points 
@@ -324,6 +337,9 @@ namespace JaltatoRetro {
                 if(wave.waveDef.ignoreRails.Contains(this.ID)) {
                     continue;
                 }
+                if(wave.view == null) {
+                    continue;
+                }
 
                 foreach(GenericViewShip viewShip in wave.view.shipViews) {
                     RailViewNode closestNode = null;
@@ -331,9 +347,10 @@ namespace JaltatoRetro {
 
                     foreach(RailViewNode node in _nodes) {
                         float distance = node.CheckShip(viewShip);
-                        // CheckShip returns int.MaxValue for nodes the ship has already passed, so
-                        // the smallest positive value belongs to the nearest node still ahead.
-                        if(distance < closestDistance && distance > 0) {
+                        // CheckShip returns int.MaxValue for nodes the ship has already passed and
+                        // negative values for nodes ahead, so the smallest magnitude belongs to the
+                        // nearest node still ahead.
+                        if(Mathf.Abs(distance) < Mathf.Abs(closestDistance)) {
                             closestNode = node;
                             closestDistance = distance;
                         }
