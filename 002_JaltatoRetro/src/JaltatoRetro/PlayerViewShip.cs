@@ -252,13 +252,13 @@ namespace JaltatoRetro
 						if(shipGameObject != null){
 							GameObjectFactory.SetGameObjectRendererRecursive(shipGameObject,true);
 						}
-						// val runs 0..100; (int)val*10%10 is always 0 because the cast applies
-						// before the multiply, so the renderer is set visible every frame.
+						// val runs 0..100; the renderer is visible only while (int)(val*10) is a
+						// multiple of 10, so the ship blinks.
 						Easing.easeFloat(0f,100f,2f,EasingType.Linear).setOnEasingProgressFloat(delegate(Easing ease, float val) {
 							// Null checks guard against the ship object being destroyed while the
 							// tweens run.
 							if(shipGameObject != null){
-								GameObjectFactory.SetGameObjectRendererRecursive(shipGameObject,((int)val*10%10 == 0));
+								GameObjectFactory.SetGameObjectRendererRecursive(shipGameObject,((int)(val*10)%10 == 0));
 							}
 						}).setOnEasingComplete(delegate {
 							if(shipGameObject != null){
