@@ -94,7 +94,7 @@ namespace JaltatoRetro
 		public override void ChangeDirection (int dir)
 		{
 			base.ChangeDirection (dir);
-			// dir 0 changes no pose but still restarts the turn timer.
+			// dir 0 changes no pose and leaves the turn state as it is.
 			if(dir >= 1) {
 				_hullTransform.localRotation = LEFT_END;
 				_hullRotationTarget = RIGHT_MID;
@@ -103,8 +103,10 @@ namespace JaltatoRetro
 				_hullTransform.localRotation = RIGHT_END;
 				_hullRotationTarget = LEFT_MID;
 			}
-			_changingDirection = true;
-			_changingDirectionTime = 0f;
+			if(dir != 0) {
+				_changingDirection = true;
+				_changingDirectionTime = 0f;
+			}
 		}
 	}
 }
