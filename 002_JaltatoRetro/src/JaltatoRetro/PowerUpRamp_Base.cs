@@ -78,7 +78,7 @@ namespace JaltatoRetro
 				// Zero means no level has been found since the last Reset, so an undefined count
 				// before then adds nothing. _lastNotEmptyLevelID is shared by all ramps, so the
 				// fallback looks up a level found for some ramp in this ramp's levelsByID.
-				if(_lastNotEmptyLevelID> 0)
+				if(_lastNotEmptyLevelID> 0 && rampDef.levelsByID.ContainsKey(_lastNotEmptyLevelID))
 				AddPowerUpLevels(rampDef.levelsByID[_lastNotEmptyLevelID]);
 			}
 			// The count goes up even when nothing was added, so the next pickup looks up the next
