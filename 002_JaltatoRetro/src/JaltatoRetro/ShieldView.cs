@@ -108,9 +108,8 @@ namespace JaltatoRetro
 
 			if(args.ContainsKey (DISTANCE))
 			{
-				// Distance and RotationY use float.Parse, which follows the current culture's
-				// number format.
-				distance = float.Parse(args[DISTANCE]);
+				// Distance and RotationY are parsed with the invariant culture.
+				distance = float.Parse(args[DISTANCE], System.Globalization.CultureInfo.InvariantCulture);
 			}
 
 			_shieldGO.transform.localPosition = new Vector3(distance, 0f, 0f);
@@ -127,7 +126,7 @@ namespace JaltatoRetro
 			
 			if(args.ContainsKey (ROTY))
 			{
-				_shieldGO.transform.localRotation = Quaternion.Euler(0f, float.Parse(args[ROTY]), 0f);
+				_shieldGO.transform.localRotation = Quaternion.Euler(0f, float.Parse(args[ROTY], System.Globalization.CultureInfo.InvariantCulture), 0f);
 			}
 		}
 		
@@ -218,7 +217,7 @@ namespace JaltatoRetro
 			
 			if(args.ContainsKey (ROTY))
 			{
-				_shieldGO.transform.localRotation = Quaternion.Euler(0f, float.Parse(args[ROTY]), 0f);
+				_shieldGO.transform.localRotation = Quaternion.Euler(0f, float.Parse(args[ROTY], System.Globalization.CultureInfo.InvariantCulture), 0f);
 			}
 		}
 		
