@@ -152,8 +152,8 @@ namespace JaltatoRetro {
 			fs.def = formation;
 			fs.wave = this;
 			fs.SetUpAttributes();
-			fs.shipView = ship;
-			fs.index = ship.logic.index + 1;
+			fs.shipView = viewShip;
+			fs.index = viewShip.logic.index;
 
 			fs.movement = formation.MovementName;
 			viewShip.formation = fs;
@@ -163,7 +163,7 @@ namespace JaltatoRetro {
 			int count = 0;
 			// Renumber from 0 over ships that have a formation so indexes stay contiguous after
 			// additions and removals.
-			foreach(GenericViewShip tmpship in shipViews)
+			foreach(GenericViewShip tmpship in _shipsViews)
 			{
 				if(lastFormationName == "protector")
 					Debug.LogWarning("Ci sono!");
@@ -193,8 +193,8 @@ namespace JaltatoRetro {
 					if (ship.shipGameObject == null)
 						continue;
 					_lastShipPosition = ship.myTransform.position;
-					// Every ship is cast to EnemyViewShip here, so a friendly ship in the wave
-					// would throw.
+					// Every ship is cast to EnemyViewShip here; FriendlyViewShip derives from it, so
+					// the cast holds for every ship a wave makes.
 					if (screenRect.Contains (((EnemyViewShip)ship).pos2D))
 					{
 						viewedFromPlayer = true;
@@ -237,16 +237,17 @@ namespace JaltatoRetro {
 
         public void SetFormationWithSpeed (string formationName, string formationBlendTimeStrings)
         {
-            lastFormationName = formationName;
             float formationBlendTime = float.Parse(formationBlendTimeStrings);
             IsOnLeftEdgeFlag = false;
             IsOnRightEdgeFlag = false;
             FormationDef formation = logic.waveDef.info.GetFormatioByName(formationName);
+            // A missing formation is logged and the current formation scripts are left as they are.
             if(formation == null)
             {
                 Trace.LogError(formationName + " not found in wave " + logic.waveDef.ID + " xml");
+                return;
             }
-            // A missing formation is logged, then this line throws on null.
+            lastFormationName = formationName;
             logic.myTemplateParams = formation.TemplateParamsString;
             // Template params are reset on every formation change after the first.
             if (!firstFormation)
