@@ -104,8 +104,8 @@ namespace JaltatoRetro
 			//---- check for installed weapons with the same Tag ----
 			if(weaponWithSameTag!=null) 
 			{
-				// The older weapon is only detached. Its process is not stopped here.
-				weaponWithSameTag.RemoveFromShip(ship);
+				// Stopping the older weapon's process detaches it through its Destroy.
+				ApplicationManager.Stop(weaponWithSameTag);
 			}
 			
 			if(IsBomb())
@@ -124,7 +124,7 @@ namespace JaltatoRetro
 			// without destroying the weapon.
 			if(def.ammoLimit>0 && _ammo <= 0) 
             {
-				Destroy();
+				ApplicationManager.Stop(this);
             }
 		}
 
