@@ -175,7 +175,7 @@ namespace JaltatoRetro
             }
             else
             {
-                target = GetPlayerAndFriendAsTargetPosition();
+                target = GetPlayerAndFriendAsTargetPosition() ?? WeaponTarget.NULL;
             }
             if (def.fireCheck.targetRange > 0)
             {
@@ -198,7 +198,7 @@ namespace JaltatoRetro
             if (PlayerViewShip.current == null) return null;
             WeaponTarget target = new WeaponTarget(myShip.shipGameObject, PlayerViewShip.current.shipGameObject);
             GameObject targetGameObject = null;
-            float distance = target.distance;
+            float distance = target.deltaVector.sqrMagnitude;
             // Friendly ships are expected in the enemy list, and only entries that are
             // FriendlyViewShip can be chosen.
             List<GenericViewShip> allEnemyViewShips = LevelView.current.GetAllEnemyViewShips();
@@ -222,9 +222,7 @@ namespace JaltatoRetro
                 if (enemy is FriendlyViewShip)
                 {
                     float sqrdistance = (enemy.shipGameObject.transform.position - myShip.shipGameObject.transform.position).sqrMagnitude;
-                    // Squared distance is compared against a plain distance. The start value is
-                    // the player's real distance, so a friendly at squared 16 beats a player at
-                    // distance 20.
+                    // Squared distance is compared against the player's squared distance.
                     if (sqrdistance < distance) {
                         distance = sqrdistance;
                         targetGameObject = enemy.shipGameObject;

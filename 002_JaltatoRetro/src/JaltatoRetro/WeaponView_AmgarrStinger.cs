@@ -52,7 +52,7 @@ namespace JaltatoRetro
 				Bullet bullet = current.Fire(0);
 				if (!(bullet == null))
 				{
-					Vector3 deltaVector = this.GetPlayerAndFriendAsTargetPosition().deltaVector;
+					Vector3 deltaVector = (this.GetPlayerAndFriendAsTargetPosition() ?? WeaponTarget.NULL).deltaVector;
 					// A zero offset is skipped because LookRotation needs a non-zero direction.
 					if (deltaVector.magnitude != 0f)
 					{

@@ -23,7 +23,7 @@ namespace JaltatoRetro
                 {
                     // Aims each bullet at the nearest player or friendly. A zero delta means no
                     // target, and the shot is skipped.
-                    Vector3 firstTarget = GetPlayerAndFriendAsTargetPosition().deltaVector;
+                    Vector3 firstTarget = (GetPlayerAndFriendAsTargetPosition() ?? WeaponTarget.NULL).deltaVector;
                     if (firstTarget.magnitude == 0) continue;
                     // deltaVector points from target to source, so it is negated to look toward
                     // the target.
