@@ -118,4 +118,8 @@ public class LabelTicker : MonoBehaviour {
 	void Destroy(){		
 		EasingManager.removeEasingGroup("Ticker");
 	}
+
+	void OnDestroy(){
+		EasingManager.removeEasingGroup("Ticker");
+	}
 }
