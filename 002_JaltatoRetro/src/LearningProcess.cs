@@ -108,7 +108,7 @@ public class InputLearningFacility : MonoBehaviour{
 			// Keyboard keys are caught through OnGUI KeyUp events, which give the keyCode.
 			// learnKey takes the newest one.
 			if(e.type == EventType.KeyUp){
-				eventsQueue.Add(e);
+				eventsQueue.Add(new Event(e));
 			}
 		}
 	}

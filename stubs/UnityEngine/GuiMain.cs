@@ -19,6 +19,13 @@ namespace UnityEngine
 		public char character;
 		public int button;
 
+		public Event() { }
+		public Event(Event other)
+		{
+			type = other.type; mousePosition = other.mousePosition; delta = other.delta;
+			keyCode = other.keyCode; character = other.character; button = other.button;
+		}
+
 		public bool isKey { get { return type == EventType.KeyDown || type == EventType.KeyUp; } }
 		public bool isMouse { get { return type == EventType.MouseDown || type == EventType.MouseUp || type == EventType.MouseMove || type == EventType.MouseDrag; } }
 
