@@ -139,7 +139,7 @@ public class MiniMapViewerScript : ShipScript {
 		
 		if(isParticle)
 		{
-			pixelX = Mathf.Clamp(pixelX, HUDMiniMap.frame.x, HUDMiniMap.frame.x + HUDMiniMap.frame.w);
+			pixelX = Mathf.Clamp(pixelX, 0, HUDMiniMap.frame.w);
 		}
 		
 		
@@ -465,7 +465,8 @@ public class MiniMapViewerScript : ShipScript {
 			int newX = x - (pingMaxSize / 2);
 			int newY = y - (pingMaxSize / 2);
 
-			ping = EvilGuiPanel.create(_guiName, newX, newY, pingMaxSize, pingMaxSize);
+			_guiNamePing = "miniItem.minimapping" + _instanceCounter;
+			ping = EvilGuiPanel.create(_guiNamePing, newX, newY, pingMaxSize, pingMaxSize);
 			ping.setSkin("PingPanel");
 			ping.zorder = HUDMiniMap.frame.zorder + 200;
 							
@@ -524,6 +525,7 @@ public class MiniMapViewerScript : ShipScript {
 	
 	protected void DestroyIcon()
 	{
+		initialized = false;
 		if(myIcon != null)
 		{
 			EvilGui.instance().destroyGuiComponent("miniItem", myIcon.name);
@@ -533,7 +535,7 @@ public class MiniMapViewerScript : ShipScript {
 		if(targetImage != null)
 		{
 			EvilGui.instance().destroyGuiComponent("miniItem", targetImage.name);
-			myIcon = null;
+			targetImage = null;
 		}
 		
 		if(onScreenTarget != null)
@@ -541,6 +543,7 @@ public class MiniMapViewerScript : ShipScript {
 			if(easeTargetHud != null)
 				easeTargetHud.clear();
 			EvilGui.instance().destroyGuiComponent("miniItem", onScreenTarget.name);
+			onScreenTarget = null;
 		}
 		
 		
