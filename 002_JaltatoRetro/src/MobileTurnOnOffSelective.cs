@@ -18,11 +18,14 @@ public class MobileTurnOnOffSelective : MonoBehaviour {
 		
 					if(MobileDetailController.instance().isMobile){ //this is a mobile device!
 							if(enabledOnMobile){
-									// There is no null check on this path. An empty slot or a null
-									// array throws here.
+									// A null array throws on this path; empty slots are
+									// skipped.
 									foreach(Transform t in this.myTransforms) // se mobile
 									{
-											t.gameObject.active = true;
+											if (t != null)
+											{
+													t.gameObject.active = true;
+											}
 									}
 							}
 							else{
