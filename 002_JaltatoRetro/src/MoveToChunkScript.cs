@@ -42,10 +42,10 @@ public class MoveToChunkScript : ShipScript
 		if( target_chunkID_depth == 0 )
 			target.y = 0;
 
-		gameObject.transform.position += target.normalized * target_speed * Time.deltaTime;
+		gameObject.transform.position += Vector3.ClampMagnitude(target.normalized * target_speed * Time.deltaTime, target.magnitude);
 
-		// Finishes within 1 unit; a speed high enough to step past that zone in a frame keeps the
-		// script moving back and forth.
+		// Finishes within 1 unit; each step is limited to the remaining distance so it never
+		// passes the target.
 		if( target.magnitude < 1)
 		{
 			DispatchEnd_AndDestroy();
