@@ -78,8 +78,7 @@ public class StateScriptableObjectDef{
 	
     /// <summary>
     /// Recursion resolves the base first, so chains copy in full; Extended stops work being
-    /// repeated. A cycle ends only because the flag is set after recursing, which can recurse
-    /// without end.
+    /// repeated. A cycle ends because the flag is set before recursing.
     /// </summary>
     private void InheritState(StateScriptableObjectStateDef state)
     {
@@ -87,13 +86,14 @@ public class StateScriptableObjectDef{
         {
             return;
         }
+        state.Extended = true;
 
         if (string.IsNullOrEmpty(state.Extends) == false)
         {
             StateScriptableObjectStateDef baseState = null;
             ByID.TryGetValue(state.Extends, out baseState);
 
-            if (baseState != null)
+            if (baseState != null && baseState != state)
             {
                 InheritState(baseState);
 
