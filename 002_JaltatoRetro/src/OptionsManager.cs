@@ -58,9 +58,10 @@ public class OptionsManager {
 		int c = 0;
 		foreach(string qualityName in QualitySettings.names){
 			// Qualities named with the "m_" prefix are hidden, so list indices can differ from
-			// QualitySettings indices when a hidden one comes before a visible one.
+			// QualitySettings indices when a hidden one comes before a visible one; startingQuality
+			// is an index into this list.
 			if(!qualityName.StartsWith("m_")){			
-				if(c == QualitySettings.GetQualityLevel()){
+				if(qualityName == QualitySettings.names[QualitySettings.GetQualityLevel()]){
 					startingQuality = c;
 				}	
 				qualities.Add(qualityName);

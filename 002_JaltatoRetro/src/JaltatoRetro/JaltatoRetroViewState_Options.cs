@@ -157,8 +157,9 @@ namespace JaltatoRetro
         public void saveAndClose()
         {   
             // Quality is applied at once on save, while resolution is applied only through the
-            // modal's yes path.
-            OptionsManager.setQualityLevel(this.selectedQuality);
+            // modal's yes path. The list index is turned back into its QualitySettings index.
+            int qualityLevel = (this.selectedQuality >= 0 && this.selectedQuality < this.availableQuality.Count) ? System.Array.IndexOf(QualitySettings.names, this.availableQuality[this.selectedQuality]) : QualitySettings.GetQualityLevel();
+            OptionsManager.setQualityLevel(qualityLevel);
             //default resolution
             if (this.selectedResolution == -1)
             {
@@ -167,11 +168,11 @@ namespace JaltatoRetro
             //not count resolution
             if (this.availableResolutions.Count < 1)
             {
-                OptionsManager.saveOptions(Screen.currentResolution, this.fullScreenStatus, this.selectedQuality, this.musicVolume, this.sfxVolume);
+                OptionsManager.saveOptions(Screen.currentResolution, this.fullScreenStatus, qualityLevel, this.musicVolume, this.sfxVolume);
             }
             else
             {
-                OptionsManager.saveOptions(this.availableResolutions[this.selectedResolution], this.fullScreenStatus, this.selectedQuality, this.musicVolume, this.sfxVolume);
+                OptionsManager.saveOptions(this.availableResolutions[this.selectedResolution], this.fullScreenStatus, qualityLevel, this.musicVolume, this.sfxVolume);
             }
             this.logic.Change(new JaltatoRetroLogicState_MainMenu(JaltatoRetroGame.current.logic));
         }
