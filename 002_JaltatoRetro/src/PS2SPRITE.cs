@@ -133,6 +133,13 @@ public class PS2SPRITE : MonoBehaviour
                 // padding, and it returns one rectangle per frame in normalized 0 to 1 texture
                 // coordinates.
                 myRects = FinalTexture.PackTextures(myTextures2D, 0);
+                RenderTexture.active = null;
+                for(int i=0; i<myTexturesRT.Length; i++)
+                {
+                    myTexturesRT[i].Release();
+                    Destroy(myTexturesRT[i]);
+                    Destroy(myTextures2D[i]);
+                }
                 
 
 

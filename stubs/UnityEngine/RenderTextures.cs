@@ -175,6 +175,7 @@ namespace UnityEngine
 		{
 			m_Width = Math.Max(1, width); m_Height = Math.Max(1, height); this.format = format;
 		}
+		public void Release() { }
 	}
 
 	public class Shader : Object
