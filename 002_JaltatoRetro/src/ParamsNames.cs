@@ -7,7 +7,7 @@ public class ParamsNames
 	/// ParamsGroup.CreateFromCSV stores keys lower-cased and ParamsGroup.Get compares them exactly,
 	/// so a name here matches a CSV-defined item only when written in lower case.
 	/// </summary>
-	public const string TEXTURE_PATH="texturePath";
+	public const string TEXTURE_PATH="texturepath";
 	
 	/// <summary>
 	/// These names are used as item IDs in parameter groups and as keys in Params strings.
