@@ -64,9 +64,8 @@ public class ParticleSystemHeavyWatchdog : MonoBehaviour
 										{
 												this.PrefabsWithPS.Add (full);
 												// The first time a key is seen, its count starts at
-												// 0, not 1, so every count shown is one lower than
-												// the real number.
-												this.PrefabsWithPSCounter.Add (0);
+												// 1 for the system just found.
+												this.PrefabsWithPSCounter.Add (1);
 										}
 										else
 										{
