@@ -92,7 +92,7 @@ public class PlaneMesh
                 // UVs are multiplied by the spacing too, so with spacing 2 they run 0 to 2 and the
                 // texture repeats.
                 _vertexUVcoords[n] = new Vector2(i * delta.x * positionDelta, j * delta.y * positionDelta);
-                _vertexNormal[n] = Vector3.up; 
+                _vertexNormal[n] = Vector3.forward; 
             }
         }
 
