@@ -35,8 +35,9 @@ public class PlanetLOD : MonoBehaviour
 	void Start () {
 				
 				// currentQuality is never read. The change check below uses myQualityLevel, which
-				// starts at 0, so at level 0 setMyLOD is not called until the level changes.
+				// starts at -1, so the first poll always calls setMyLOD.
 				this.currentQuality = -1; // se parto da 0 fuly funziona
+				this.myQualityLevel = -1;
 		this.mfBall = this.theBall.GetComponent<MeshFilter>();
 	}
 
