@@ -29,7 +29,7 @@ public class PreloadTextureScript : MonoBehaviour {
 
         if(listOfMaterial.Count > 0) {
             foreach(Material material in listOfMaterial) {
-                PreUseTexture(material, "_NormalMap");
+                PreUseTexture(material, "_MainTex");
                 PreUseTexture(material, "_NormalMap");
                 PreUseTexture(material, "_ReflectionSpecular");
                 PreUseTexture(material, "_CubeMap");
