@@ -20,6 +20,8 @@ public class ShipGfxScript : ShipScript {
             return null;
 		// Null if the named class is not a ShipGfxScript.
 		ShipGfxScript script = target.shipGameObject.AddComponent(def.ClassName) as ShipGfxScript;
+		if (script == null)
+			return null;
 		script.def = def;
         script.shipView = target;
         return script;
