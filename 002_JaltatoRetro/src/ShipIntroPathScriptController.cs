@@ -80,7 +80,6 @@ public class ShipIntroPathScriptController : MonoBehaviour {
 			}
 			// Destroying the GameObject already removes its components.
 			Destroy(this.gameObject);
-			Destroy(this.transform);	
 			Destroy(this);
 		});
 
