@@ -86,7 +86,7 @@ public class SocketLogger : GenericLogger
     public override void log(object _toLog, LogMode _mode){
 			switch(_mode){
 				case LogMode.info:
-					mySend(myWhiteB+end+_toLog.ToString());
+					mySend(myWhiteB+_toLog.ToString());
 					break;
 				case LogMode.debug:
 					mySend(myCyan+_toLog.ToString());
