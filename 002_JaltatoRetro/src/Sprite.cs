@@ -16,8 +16,9 @@ public class Sprite : Element2D
 		{
 			_MainTexture = value;
 			
-			// Assigning null throws here, because width is read before any check.
-			_Size = new Vector2( (float)_MainTexture.width, (float) _MainTexture.height );
+			// Size is taken from the texture only when one is assigned.
+			if( _MainTexture != null )
+				_Size = new Vector2( (float)_MainTexture.width, (float) _MainTexture.height );
 			UpdateRectangle();
 		}
 	}
