@@ -15,7 +15,7 @@ public class PoolInstanceScript : MonoBehaviour
 		}
 		foreach (SpritedScript sprite in GetComponentsInChildren<SpritedScript>())
 		{
-			sprite.currentSprite = sprite.loopFrameStart;
+			sprite.On();
 		}
 	}
 

@@ -64,6 +64,7 @@ public class SpritedScript : MonoBehaviour
         // The upper bound is exclusive, and when both bounds are 0 this returns 0, so playback
         // starts on the first frame.
         currentSprite = Random.Range(loopFrameStart, loopFrameEnd);
+        totalElapsed = (currentSprite - loopFrameStart)*dTime;
         mySetSprite();
         
 
@@ -87,6 +88,13 @@ public class SpritedScript : MonoBehaviour
     
     void Update()
     {
+        totalElapsed+=Time.deltaTime;
+        // The frame comes from the total time rather than a per-frame step; for example, 0.4
+        // seconds at 0.1875 gives frame 2, which is then offset by loopFrameStart.
+        currentSprite = (int)(totalElapsed/dTime);
+
+        currentSprite += (loopFrameStart);
+
         if(spritesNum==1)
         {
             if(totalElapsed>animDuration)
@@ -119,13 +127,6 @@ public class SpritedScript : MonoBehaviour
             return;      
         }
 
-        totalElapsed+=Time.deltaTime;
-        // The frame comes from the total time rather than a per-frame step; for example, 0.4
-        // seconds at 0.1875 gives frame 2, which is then offset by loopFrameStart.
-        currentSprite = (int)(totalElapsed/dTime);
-
-        currentSprite += (loopFrameStart);
-
         if(spritesNum != 1)
         {
             // This bound keeps the index inside myRects.
@@ -149,7 +150,8 @@ public class SpritedScript : MonoBehaviour
     {
         totalElapsed = 0;
         currentSprite = loopFrameStart;
-        myRenderer.enabled = true;
+        // A pooled instance can be switched on before Start has found its renderer.
+        if(myRenderer != null) myRenderer.enabled = true;
     }
 
     public void Off()
