@@ -46,16 +46,18 @@ public class StateScriptableObjectLogic : Stateable {
 
     
 	public void ChangeState(object id){
+		// Concatenation turns any ID, such as the int 3, into the key "3".
+		string sid = "" + id;
+		if(Def.ByID.ContainsKey(sid) == false){
+			Trace.LogError("state '" + sid + "' not found");
+			return;
+		}
+
 		if(StateManager.Current != null){
 			StateManager.Current.Destroy();
 		}
 
-		// Concatenation turns any ID, such as the int 3, into the key "3".
-		string sid = "" + id;
 		CurrentStateID = sid;
-		if(Def.ByID.ContainsKey(sid) == false){
-			Trace.LogError("state '" + sid + "' not found");
-		}
 
 		StateScriptableObjectStateDef state = Def.ByID[sid];
 		CreateStateFromDef(state);
