@@ -263,7 +263,7 @@ public class UserShipMover : ShipScript, IMover
 		playerShipView.ChangeDirection(playerShipView.horizontalDirection * -1);
 		
 		// Flipping adds half the current move as extra force, so the ship drifts on after turning.
-		ExtraForce(new Vector3(moveVector.x, moveVector.y, 0) * 0.5f);
+		ExtraForce(new Vector3(moveVector.y, 0, moveVector.x) * 0.5f);
 
 		JaltatoRetro.JaltatoRetroStats.Self.LevelStatAdd("PlayerFlipCount", 1);
 	}
