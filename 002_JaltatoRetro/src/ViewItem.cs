@@ -143,13 +143,13 @@ public class ViewItem: ViewElement, IScriptable
 	/// </param>
 	protected Vector3 GetVector3(string str)
 	{
-		// Needs at least three comma-separated numbers and ignores any extras. float.Parse follows
-		// the current culture, so "1.5,0,2" parses as 1.5 only where '.' is the decimal separator.
+		// Needs at least three comma-separated numbers and ignores any extras. float.Parse uses
+		// the invariant culture, so "1.5,0,2" parses as 1.5 whatever the device locale.
 		string[] csvPosition=str.Split(new char[]{','});
 		return new Vector3(
-			float.Parse(csvPosition[0]),
-			float.Parse(csvPosition[1]),
-			float.Parse(csvPosition[2])
+			float.Parse(csvPosition[0],System.Globalization.CultureInfo.InvariantCulture),
+			float.Parse(csvPosition[1],System.Globalization.CultureInfo.InvariantCulture),
+			float.Parse(csvPosition[2],System.Globalization.CultureInfo.InvariantCulture)
 		);
 	}
 	
@@ -166,9 +166,9 @@ public class ViewItem: ViewElement, IScriptable
 	{
 		string[] csvPosition=str.Split(new char[]{','});
 		return Quaternion.Euler(
-			float.Parse(csvPosition[0]),
-			float.Parse(csvPosition[1]),
-			float.Parse(csvPosition[2])
+			float.Parse(csvPosition[0],System.Globalization.CultureInfo.InvariantCulture),
+			float.Parse(csvPosition[1],System.Globalization.CultureInfo.InvariantCulture),
+			float.Parse(csvPosition[2],System.Globalization.CultureInfo.InvariantCulture)
 		);
 	}
 	
