@@ -70,7 +70,7 @@ public class View_ButtonTouch : Sprite
 
 
 		// The icon is hidden while pressed, so the rollover texture shows through.
-		_BackGround.Visible = _Pressed?false:true;
+		_BackGround.Visible = _Pressed?false:_Visible;
 		
 	}
 
