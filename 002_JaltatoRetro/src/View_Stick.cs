@@ -134,8 +134,8 @@ public class View_Stick : Sprite
 	
 	protected virtual void Exec(float dx , float dy , float dist){
 		// X and Y hold the unit direction and Z holds the distance in pixels. At dist 0 (pointer
-		// exactly on the centre) the divisions yield NaN.
-		MoveVector = new Vector3(dx/dist , dy/dist , dist);
+		// exactly on the centre) the vector is zero.
+		MoveVector = dist > 0 ? new Vector3(dx/dist , dy/dist , dist) : Vector3.zero;
 	}
 	
 	protected override void OnMouseDown()
