@@ -69,8 +69,8 @@ public class View_VerticalBar : Sprite
 		if ( _BallPressing ) 
 		{
 			FocusManager.Self.SetFocus(FocusTarget);
-			// Uses the world X translation m03 as the vertical offset.
-			_ScBall.Y = Screen.height - Input.mousePosition.y - _WorldMatrix.m03;
+			// Uses the world Y translation m13 as the vertical offset.
+			_ScBall.Y = Screen.height - Input.mousePosition.y - _WorldMatrix.m13;
 			BallClamp();
 			if(!Input.GetMouseButton(0)) { 
 				FocusManager.Self.SetFocus(FocusManager.FocusTarget.Scene3D); 
