@@ -588,7 +588,7 @@ public class Xeveler2 : MonoBehaviour
 		int coma2 = _in.IndexOf(",", coma1 + 1);
 		int coma3 = _in.IndexOf(",", coma2 + 1);
 		
-		if(coma1 != 0 && coma2 != 0 && coma3 != 0)
+		if(coma1 > 0 && coma2 > 0 && coma3 > 0)
 		{
 			string s1 = _in.Substring(0, coma1);
 			res.x     = Convert.ToSingle(s1.Trim());
@@ -811,7 +811,7 @@ public class Xeveler2 : MonoBehaviour
 				}
 	
 				int spacePos = currentLine.IndexOf(" ");
-				if (spacePos != 0)
+				if (spacePos > 0)
 				{
 					subcmd = currentLine.Substring(0,spacePos).Trim();
 					par = currentLine.Substring(spacePos).Trim();
@@ -859,6 +859,7 @@ public class Xeveler2 : MonoBehaviour
 				if(currentLine[0] == '>')
 				{
 					endOfLevelCmd = true;
+					continue;
 				}
 	
 				int spacePos = currentLine.IndexOf(" ");
@@ -988,6 +989,7 @@ public class Xeveler2 : MonoBehaviour
 				counter++;
 			}
 			
+			counter--;
 			break;			
 		}
 		
