@@ -13,9 +13,9 @@ namespace ZallaDex.Timers{
 		public bool ExecuteEvery(int msec,float deltaTime,TimedDelegate toCall){
 			elapsed+=deltaTime;
 			if(elapsed*1000>=msec){
-				// The reset value is interval minus elapsed, so a 1000 ms interval reached at 1.1
-				// s leaves -0.1 s rather than carrying the overshoot forward.
-				elapsed=((float)msec/1000f)-elapsed;
+				// The reset value is elapsed minus interval, so a 1000 ms interval reached at 1.1
+				// s leaves 0.1 s, carrying the overshoot forward.
+				elapsed=elapsed-((float)msec/1000f);
 				toCall();
 				return true;
 			}
@@ -27,7 +27,7 @@ namespace ZallaDex.Timers{
 		public bool ToggleEvery(int msec,float deltaTime,TimedDelegate toCallFirst,TimedDelegate toCallSecond){
 			elapsed+=deltaTime;
 			if(elapsed*1000>=msec){
-				elapsed=((float)msec/1000f)-elapsed;
+				elapsed=elapsed-((float)msec/1000f);
 				if(pass%2==0) toCallFirst();else toCallSecond();
 				pass++;
 				return true;
