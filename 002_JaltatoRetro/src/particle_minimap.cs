@@ -109,13 +109,15 @@ public class particle_minimap : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Hands out the oldest idle slot. When none are left it only logs, and the idleIDList[0] read
-	/// that follows throws.
+	/// Hands out the oldest idle slot. When none are left it logs and returns -1, which moveMe and
+	/// deregisterME ignore.
 	/// </summary>
 	public int registerMe(int _instanceCounter){
 		
-		if(idleIDList.Count<1)
+		if(idleIDList.Count<1){
 			Debug.Log("------OUT OF MINIMAP PARTICLES-----");
+			return -1;
+		}
 		
 		int _idle = idleIDList[0];
 		
@@ -133,6 +135,9 @@ public class particle_minimap : MonoBehaviour {
 	/// </summary>
 	public void deregisterME(int _instanceCounter, int _myID){
 		
+		if(_myID < 0)
+			return;
+		
 		idleIDList.Add(_myID);
 		
 		aliveIDList.Remove(_myID);
@@ -143,7 +148,7 @@ public class particle_minimap : MonoBehaviour {
 	
 	public void moveMe(int _myID, Vector3 _Pos){
 		
-		if(part == null)
+		if(part == null || _myID < 0)
 			return;
 		
 		// Maps level coordinates to the HUD rectangle in world space. For example, level width
