@@ -47,6 +47,7 @@ namespace telvaTro.Accessibiliy
 				// Sorting reorders the list before the index advances, so Tab walks elements in
 				// position order: highest Y first, then lower X within the same row.
 				_elements.Sort( ComparisonByPos );
+				_currentIndex = _currentElement == null ? -1 : _elements.IndexOf( _currentElement );
 				// The index wraps to 0 past the last element. With three elements, Tab moves the
 				// index 0, 1, 2, 0.
 				_currentIndex++;
