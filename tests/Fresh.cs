@@ -4,6 +4,7 @@ using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using JaltatoRetro;
+using telvaTro.Accessibiliy;
 using telvaTro.Processes;
 using telvaTro.XMLScript;
 using UnityEngine;
@@ -29,6 +30,7 @@ static class Fresh
 	{
 		ApplicationManager.Initialized = false;
 		ApplicationManager.Processes = new List<IProcess>();
+		AccessibilityManager.initialized = false;
 		ScriptManager.Locator = new ScriptLocator();
 		Forget(typeof(EasingManager), "_easings", new List<Easing>());
 		Forget(typeof(EasingManager), "_updater", null);

@@ -101,6 +101,7 @@ namespace telvaTro.Accessibiliy
 			_mouse = new AccessibilityMouse();
 			_keyb = new AccessibilityKeyboard();
 			_focus = new AccessibilityFocus();
+			initialized = true;
 		}
 
 		/// <summary>
