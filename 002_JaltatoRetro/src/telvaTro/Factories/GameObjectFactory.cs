@@ -214,10 +214,8 @@ namespace telvaTro.Factories
             {
                 return Color.black;
             }
-            // An object's own renderer wins; otherwise only the first child's subtree is searched,
-            // because the loop returns on its first pass. Example: if the root has no renderer and
-            // its first child has none anywhere below it, the result is black even when the second
-            // child has one.
+            // An object's own renderer wins; otherwise children are searched in order and the first
+            // child whose subtree holds a renderer supplies the colour.
             if (go.renderer != null)
             {
                 var color = go.renderer.material.GetColor("_TintColor");
@@ -228,8 +226,11 @@ namespace telvaTro.Factories
                 var children = go.transform.childCount;
                 for (int i = 0; i < children; i++)
                 {
-                    var c = GetGameObjectFirstColor(go.transform.GetChild(i).gameObject);
-                    return c;
+                    var child = go.transform.GetChild(i).gameObject;
+                    if (HasRendererRecursive(child))
+                    {
+                        return GetGameObjectFirstColor(child);
+                    }
                 }
             }
             catch (Exception err)
@@ -237,6 +238,22 @@ namespace telvaTro.Factories
                 Debug.LogError(err);
             }
             return Color.black;
+        }
+
+        private static bool HasRendererRecursive(GameObject go)
+        {
+            if (go.renderer != null)
+            {
+                return true;
+            }
+            for (int i = 0; i < go.transform.childCount; i++)
+            {
+                if (HasRendererRecursive(go.transform.GetChild(i).gameObject))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         public static Color GetBulletFirstColor(Bullet bulletGo)
@@ -257,8 +274,11 @@ namespace telvaTro.Factories
                 var children = bulletGo._bulletTransform.childCount;
                 for (int i = 0; i < children; i++)
                 {
-                    var c = GetGameObjectFirstColor(bulletGo._bulletTransform.GetChild(i).gameObject);
-                    return c;
+                    var child = bulletGo._bulletTransform.GetChild(i).gameObject;
+                    if (HasRendererRecursive(child))
+                    {
+                        return GetGameObjectFirstColor(child);
+                    }
                 }
             }
             catch (Exception err)
