@@ -40,10 +40,11 @@ namespace telvaTro.GUI3D
 
             Material.SetTexture("_MainTex", this.Image);
             _gameObject.renderer.material = Material;
-            // Only the scale is flipped, with no offset, so v runs from 0 to -1 and the result
-            // depends on the texture's wrap mode. With repeat wrapping it matches the flipped
+            // The scale is flipped and the offset moves v to run from 1 to 0, so the result
+            // does not depend on the texture's wrap mode and matches the flipped
             // image.
             _gameObject.renderer.material.mainTextureScale = new Vector2(1, -1);
+            _gameObject.renderer.material.mainTextureOffset = new Vector2(0, 1);
         }
 
         protected void UpdateCorners()
