@@ -16,6 +16,7 @@ namespace telvaTro.GUI3D
         protected float _size = 1f;
         protected string _fontName = "GUI/Fonts/Mat/verdanab"; 
         protected string _align = "center";
+        private Material _material;
 
         /// <summary>
         /// Slots keyed by "#" plus the character after it; a repeated key replaces the earlier
@@ -64,15 +65,24 @@ namespace telvaTro.GUI3D
         }
         protected void Build()
         {
-            // Build only adds children; calling it again through Text or Size keeps the previous
-            // letters.
+            // Build removes the previous letters and slots before adding the new children.
+            foreach (Transform child in _gameObject.transform)
+            {
+                GameObject.Destroy(child.gameObject);
+            }
+            PlaceHolders.Clear();
             IGameObjectFactory gofactory = ApplicationManager.Services.Get<IGameObjectFactory>() as IGameObjectFactory;
 
             Font myFont = Resources.Load(_fontName) as Font;
 
             // One material is shared by every letter of this build, so its colour and texture are
             // the same for all of them.
-            Material mat = new Material(Shader.Find("GUI/Text Shader no ztest"));
+            if (_material != null)
+            {
+                GameObject.Destroy(_material);
+            }
+            _material = new Material(Shader.Find("GUI/Text Shader no ztest"));
+            Material mat = _material;
 
             Vector2 pos = Vector2.zero;
             BoxCollider lastcollider = null;
