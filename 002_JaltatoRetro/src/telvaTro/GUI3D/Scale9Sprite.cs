@@ -192,17 +192,21 @@ namespace telvaTro.GUI3D
                 for (int j = 0; j < areaHeight / drawingRect.height; j++)
                 {
                     Rect subDrawingArea = new Rect(drawingRect.x + drawingRect.width * i, drawingRect.y + drawingRect.height * j, drawingRect.width, drawingRect.height);
+                    Rect subUV = uvRect;
                     if (subDrawingArea.x + subDrawingArea.width > plotter.x + areaWidth)
                     {
-                        // The clipped rect is narrowed but still samples the whole uvRect, so the
-                        // last tile is squeezed rather than cropped.
+                        // The clipped rect is narrowed and samples the matching part of uvRect, so
+                        // the last tile is cropped.
                         subDrawingArea.width = plotter.x + areaWidth - subDrawingArea.x;
+                        subUV.width = uvRect.width * subDrawingArea.width / drawingRect.width;
                     }
                     if (subDrawingArea.y + subDrawingArea.height > plotter.y + areaHeight)
                     {
                         subDrawingArea.height = plotter.y + areaHeight - subDrawingArea.y;
+                        subUV.height = uvRect.height * subDrawingArea.height / drawingRect.height;
+                        subUV.y = uvRect.y + uvRect.height - subUV.height;
                     }
-                    DrawTexture(subDrawingArea, Texture, uvRect, Color);
+                    DrawTexture(subDrawingArea, Texture, subUV, Color);
                 }
             }
         }
@@ -216,7 +220,7 @@ namespace telvaTro.GUI3D
                 _style = new GUIStyle();
                 _style.normal = new GUIStyleState();
                 _style.normal.background = Texture;
-                _style.border = new RectOffset((int)InnerRectangle.x, (int)InnerRectangle.y, (int)(TextureRectangle.width - (InnerRectangle.width + InnerRectangle.x)), (int)(TextureRectangle.height - (InnerRectangle.height + InnerRectangle.y)));
+                _style.border = new RectOffset((int)InnerRectangle.x, (int)(TextureRectangle.width - (InnerRectangle.width + InnerRectangle.x)), (int)InnerRectangle.y, (int)(TextureRectangle.height - (InnerRectangle.height + InnerRectangle.y)));
             }
             Color color = GUI.backgroundColor;
             GUI.backgroundColor = this.Color;
