@@ -153,6 +153,11 @@ namespace telvaTro.MVCScript
 				}
 				
 				// buscar metodo para el target
+				if (targetObject==null)
+				{
+					ApplicationManager.Error(this + " >" + funcionName + "() target not found");
+					continue;
+				}
 				MethodInfo minfo=targetObject.GetType().GetMethod(funcionName);
 				if (minfo!=null)
 				{
