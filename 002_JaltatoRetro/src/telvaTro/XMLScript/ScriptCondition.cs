@@ -189,8 +189,12 @@ namespace telvaTro.XMLScript {
 				cleanExpression = cleanExpression.Trim();
 	
 				Trace.Log("call"+cleanExpression);
-				// GetMethod returns null for text without "(", so such an entry throws here.
-				System.Object ro = ScriptManager.Locator.GetMethod(cleanExpression).Call();
+				// GetMethod returns null for text without "(", so such an entry is skipped.
+				ScriptMethodInstance method = ScriptManager.Locator.GetMethod(cleanExpression);
+				if (method == null) {
+					continue;
+				}
+				System.Object ro = method.Call();
 			}
 			
 			if (Def.OnTrueNode != null) {
