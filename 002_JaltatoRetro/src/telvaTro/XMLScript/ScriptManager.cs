@@ -81,7 +81,7 @@ namespace telvaTro.XMLScript {
 				
 					// On mobile only a set number of older scripts update each frame, round robin;
 					// the counter is static and shared by every manager.
-					for (int i = 0; i < Math.Min(GameOptions.Self.counter_ScriptManagerScriptsPerUpdate, _scripts.Count); i++) {
+					for (int i = 0; i < Math.Min(GameOptions.Self.counter_ScriptManagerScriptsPerUpdate, countBeforeUpdate); i++) {
 								
 						// Wraps against the count before additions, so newly added scripts join
 						// the rotation from the next frame.
