@@ -13,7 +13,7 @@ namespace telvaTro.XMLScript {
 			if (_stringToFloatRecurrentLookUp.ContainsKey(str) == true) {
 				return _stringToFloatRecurrentLookUp[str];	
 			}
-			float val = float.Parse(str);
+			float val = float.Parse(str, System.Globalization.CultureInfo.InvariantCulture);
 			
 			
 			_stringToFloatRecurrentLookUp[str] = val;
