@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using Awesomium.Mono;
 using System.ComponentModel;
-using b;
 using WebViewEvents;
 using Native;
 using JsArrayInterop;

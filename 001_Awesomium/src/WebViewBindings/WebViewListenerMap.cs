@@ -1,7 +1,7 @@
 using System.Collections.ObjectModel;
 using WebViewEvents;
 
-namespace b
+namespace WebViewBindings
 {
 	internal class WebViewListenerMap : KeyedCollection<nint, IWebViewEventHandler>
 	{
