@@ -608,7 +608,7 @@ namespace WebViewBindings
 
 		/// <summary>
 		/// Runs a script and waits up to timeoutMs for its value. The returned native pointer is
-		/// wrapped in a JSValue, and the ub flag is set on it before it is returned.
+		/// wrapped in a JSValue, and its ownsInstance flag is set before it is returned.
 		/// </summary>
 		public static JSValue ExecuteJavascriptWithResult(IntPtr instance, string javascript, string frameName, int timeoutMs)
 		{
@@ -616,7 +616,7 @@ namespace WebViewBindings
 			NativeString nativeFrameName = new NativeString(frameName);
 			IntPtr result = AweWebViewExecuteJavascriptWithResult(instance, nativeJavascript.GetHandle(), nativeFrameName.GetHandle(), timeoutMs);
 			JSValue value = new JSValue(result);
-			value.ub = true;
+			value.ownsInstance = true;
 			return value;
 		}
 
@@ -1125,8 +1125,8 @@ namespace WebViewBindings
 				return IntPtr.Zero;
 			}
 			// A non-null response from the handler is handed back to native code as the pointer
-			// produced by tx().
-			return response.tx();
+			// produced by GetInstance().
+			return response.GetInstance();
 		}
 
 		/// <summary>

@@ -1,5 +1,5 @@
 /*
- * Wraps a native JavaScript value handle. ub marks a value this wrapper owns, which it frees when
+ * Wraps a native JavaScript value handle. ownsInstance marks a value this wrapper owns, which it frees when
  * it is finalized; values read out of arrays and objects stay owned by their container.
  */
 using System;
@@ -17,14 +17,14 @@ namespace Awesomium.Mono {
         static extern IntPtr awe_jsvalue_to_string(IntPtr jsvalue);
 
         IntPtr instance;
-        internal bool ub;
+        internal bool ownsInstance;
 
         internal JSValue(IntPtr instance) {
             this.instance = instance;
         }
 
         ~JSValue() {
-            if (ub && instance != IntPtr.Zero)
+            if (ownsInstance && instance != IntPtr.Zero)
                 awe_jsvalue_destroy(instance);
         }
 

@@ -123,7 +123,7 @@ namespace Awesomium.Mono {
             this.instance = instance;
         }
 
-        internal IntPtr tx() {
+        internal IntPtr GetInstance() {
             return instance;
         }
     }
