@@ -518,7 +518,7 @@ namespace JaltatoRetro
                 currentChunk = float.Parse(ChunkColliderScript.CurrentPlayerChunk.Def.ID);
             }
 
-            float deltaParam = float.Parse(deltaString, System.Globalization.CultureInfo.InvariantCulture);
+            float deltaParam = telvaTro.XMLScript.ScriptUtils.float_Parse(deltaString);
             // The cast truncates toward zero, so a fractional delta such as 1.7 added to chunk 3
             // gives chunk 4.
             int resultChunk = (int)(currentChunk + deltaParam);
@@ -597,7 +597,7 @@ namespace JaltatoRetro
             {
                 return null;
             }
-            powerUpView._powerUpGO.transform.position = new UnityEngine.Vector3(LevelView.current.GetChunkPositionByID(chunkID).x, 0, float.Parse(verticalOffset, System.Globalization.CultureInfo.InvariantCulture));
+            powerUpView._powerUpGO.transform.position = new UnityEngine.Vector3(LevelView.current.GetChunkPositionByID(chunkID).x, 0, telvaTro.XMLScript.ScriptUtils.float_Parse(verticalOffset));
             return powerUpView;
         }
 
@@ -614,7 +614,7 @@ namespace JaltatoRetro
             // default base when there is no current player chunk.
             int chunkID = GetRealativeChunk(string.Empty + delta);
             
-            powerUpView._powerUpGO.transform.position = new UnityEngine.Vector3(LevelView.current.GetChunkPositionByID(string.Empty + chunkID).x, 0, float.Parse(verticalOffset, System.Globalization.CultureInfo.InvariantCulture));
+            powerUpView._powerUpGO.transform.position = new UnityEngine.Vector3(LevelView.current.GetChunkPositionByID(string.Empty + chunkID).x, 0, telvaTro.XMLScript.ScriptUtils.float_Parse(verticalOffset));
             return powerUpView;
         }
 
@@ -680,21 +680,21 @@ namespace JaltatoRetro
         public bool AttributeIs(string attributeName, string valString)
         {
             AttributeLogic attribute = attributes.GetAttribute(attributeName);
-            float val = float.Parse(valString, System.Globalization.CultureInfo.InvariantCulture);
+            float val = telvaTro.XMLScript.ScriptUtils.float_Parse(valString);
             return attribute.floatValue == val;
         }
 
         public bool AttributeIsLowerThan(string attributeName, string valString)
         {
             AttributeLogic attribute = attributes.GetAttribute(attributeName);
-            float val = float.Parse(valString, System.Globalization.CultureInfo.InvariantCulture);
+            float val = telvaTro.XMLScript.ScriptUtils.float_Parse(valString);
             return attribute.floatValue < val;
         }
 
         public bool AttributeIsGreaterThan(string attributeName, string valString)
         {
             AttributeLogic attribute = attributes.GetAttribute(attributeName);
-            float val = float.Parse(valString, System.Globalization.CultureInfo.InvariantCulture);
+            float val = telvaTro.XMLScript.ScriptUtils.float_Parse(valString);
             return attribute.floatValue > val;
         }
 
@@ -706,7 +706,7 @@ namespace JaltatoRetro
         {
             AttributeLogic attribute = attributes.GetAttribute(attributeName);
             AttributeDef def = attribute.def;
-            float percentage = float.Parse(valPercentage, System.Globalization.CultureInfo.InvariantCulture);
+            float percentage = telvaTro.XMLScript.ScriptUtils.float_Parse(valPercentage);
             float val = percentage * def.maxFloatValue;
             return attribute.floatValue < val;
         }
@@ -715,7 +715,7 @@ namespace JaltatoRetro
         {
             AttributeLogic attribute = attributes.GetAttribute(attributeName);
             AttributeDef def = attribute.def;
-            float percentage = float.Parse(valPercentage, System.Globalization.CultureInfo.InvariantCulture);
+            float percentage = telvaTro.XMLScript.ScriptUtils.float_Parse(valPercentage);
             float val = percentage * def.maxFloatValue;
             return attribute.floatValue > val;
         }
