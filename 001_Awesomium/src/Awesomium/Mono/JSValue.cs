@@ -1,6 +1,6 @@
 /*
- * Wraps a native JavaScript value handle. ownsInstance marks a value this wrapper owns, which it frees when
- * it is finalized; values read out of arrays and objects stay owned by their container.
+ * Wraps a native JavaScript value handle. ownsInstance marks a value this wrapper owns, which it
+ * frees when it is finalized; values read out of arrays and objects stay owned by their container.
  */
 using System;
 using System.Runtime.InteropServices;
