@@ -196,13 +196,9 @@ public class CPUMover_NavPath : CPUMover {
 				// The event fires once each time t reaches 1.
 				if(t == 1.0f && !this.endpointEventFired)
 				{
-					this.endpointEventFired = true;
 					this.FireEventToParentWave(this.navPathName + "_ENDPOINT_REACHED");
 				}
-				else if(t != 1.0f)
-				{
-					this.endpointEventFired = false;
-				}
+				this.endpointEventFired = t == 1.0f;
 			break;
 		}
 		
