@@ -158,7 +158,7 @@ namespace JaltatoRetro
         {   
             // Quality is applied at once on save, while resolution is applied only through the
             // modal's yes path. The list index is turned back into its QualitySettings index.
-            int qualityLevel = (this.selectedQuality >= 0 && this.selectedQuality < this.availableQuality.Count) ? System.Array.IndexOf(QualitySettings.names, this.availableQuality[this.selectedQuality]) : QualitySettings.GetQualityLevel();
+            int qualityLevel = System.Array.IndexOf(QualitySettings.names, selectedQualityName());
             OptionsManager.setQualityLevel(qualityLevel);
             //default resolution
             if (this.selectedResolution == -1)
@@ -178,6 +178,14 @@ namespace JaltatoRetro
         }
         
         /// <summary>
+        /// The quality picked in the list, or the one running now when none is picked.
+        /// </summary>
+        private string selectedQualityName()
+        {
+            return (this.selectedQuality >= 0 && this.selectedQuality < this.availableQuality.Count) ? this.availableQuality[this.selectedQuality] : QualitySettings.names[QualitySettings.GetQualityLevel()];
+        }
+
+        /// <summary>
         /// Updates menu labels
         /// </summary> 
         public void redrawMenu()
@@ -187,7 +195,7 @@ namespace JaltatoRetro
             // The live screen window mode refreshes only the starting status, so a pending
             // toggle survives the language callbacks that call this.
             this.startingFullScreenStatus = Screen.fullScreen;
-            string qualityLabel = (this.selectedQuality >= 0 && this.selectedQuality < this.availableQuality.Count) ? this.availableQuality[this.selectedQuality] : QualitySettings.names[QualitySettings.GetQualityLevel()];
+            string qualityLabel = selectedQualityName();
             // button menu
             EvilGui.instance().getComponent<EvilGuiButton>("Difficulty").labelScript.setText(Localization.Self.Get("Menu_Options_Difficulty") + " " + Localization.Self.Get(this.actualDifficultyName));
             EvilGui.instance().getComponent<EvilGuiButton>("Resolution").labelScript.setText(Localization.Self.Get("Menu_Options_Screen") + " " + resLabel);
