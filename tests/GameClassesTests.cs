@@ -94,6 +94,36 @@ public class GameClassesTests : System.IDisposable
 	}
 
 	[Fact]
+	public void HealthChangesRollBackWhatWasAppliedAndRamsHurtByTheDifficulty()
+	{
+		LevelLogic level = PlayLevel01();
+		GenericLogicShip ship = PlayerViewShip.current.logic;
+		ship.attributes.GetAttribute("Health").floatValue = 80;
+		ship.AddAttributeModifier("Health", "add", "50", "OneShot", "0.5", "rollback");
+		StandIn.Frame();
+		Assert.Equal(100, ship.attributes.GetFloat("Health"));
+		for (int i = 0; i < 40; i++) StandIn.Frame();
+		Assert.Equal(80, ship.attributes.GetFloat("Health"));
+
+		OptionsManager.difficulty = 0;
+		Collide(PlayerViewShip.current.shipGameObject, level.waves[0].view.shipViews.First().shipGameObject);
+		StandIn.Frame();
+		Assert.Equal(67.5f, ship.attributes.GetFloat("Health"));
+	}
+
+	[Fact]
+	public void RampPickedAfterALoadRepeatsItsLastLevel()
+	{
+		PlayLevel01();
+		GenericLogicShip ship = PlayerViewShip.current.logic;
+		ship.attributes.GetAttribute("Health").floatValue = 40;
+		ship.powerUpRamp.Deserialize("Heal=3,");
+		ship.powerUpRamp.AddRamp(new PowerUpRampDef { RampID = "Heal", levels = new[] { new PowerUpLevelDef { Level = 1, PowerUpDefName = "PowerUpHealth" } } });
+		StandIn.Frame();
+		Assert.Equal(90, ship.attributes.GetFloat("Health"));
+	}
+
+	[Fact]
 	public void DefinitionsAreReadFromTheirXmlFiles()
 	{
 		LevelDef level = JaltatoRetroDef.Self.GetLevelDef("Level01");

@@ -218,6 +218,10 @@ public class MenuTests : IDisposable
 		Assert.True(Ship().x > start.x);
 		Hold("K", 30);
 		Assert.True(Fired() > 0);
+		Program.Step("K");
+		Assert.False(InputProfileManager.Self.getButtonUp("Fire"));
+		Program.Step("wait 1");
+		Assert.True(InputProfileManager.Self.getButtonUp("Fire"));
 	}
 
 	[Fact]

@@ -85,4 +85,25 @@ public class WebViewTests : IDisposable
 		Assert.Equal(second, web.Source.AbsoluteUri);
 		Assert.Equal("Second", web.Title);
 	}
+
+	[Fact]
+	public void RestoreWithNothingBlockedLeavesTheInputTaken()
+	{
+		WebTexture web = AddWebTexture(new GameObject("Web"), Page("a.html", "<title>A</title>"));
+		StandIn.Frame();
+		InputController input = web.DeferInput(ViewInput.Mouse);
+		Assert.True(input.IsMouseIgnored);
+		input.Restore();
+		input.Restore();
+		Assert.False(input.IsMouseIgnored || input.IsKeyboardIgnored);
+	}
+
+	[Fact]
+	public void ZoomForAHostIsAskedOfTheView()
+	{
+		WebTexture web = AddWebTexture(new GameObject("Web"), Page("a.html", "<title>A</title>"));
+		StandIn.Frame();
+		web.Zoom = 150;
+		Assert.Equal(150, web.GetZoomForHost("localhost"));
+	}
 }

@@ -266,6 +266,7 @@ public class CPUMover : MonoBehaviour, IMover {
 		_checkTime += Time.deltaTime;
 		
 		if(_checkTime > _dodgeCheckFrequency){
+			_checkTime = 0;
 			if(_dodgeVector.magnitude < 0.8f){
 				
 				float originalRayZOffset = 0;
@@ -304,10 +305,6 @@ public class CPUMover : MonoBehaviour, IMover {
 				}
 			}
 		}
-		
-		// This is also reached on frames before the check interval, so _checkTime only builds up
-		// across frames until the threshold is crossed.
-		_checkTime = 0;
 	}
 	
 	protected float _dodgeRayDistance = 10;

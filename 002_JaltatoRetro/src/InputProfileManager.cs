@@ -137,11 +137,8 @@ public class InputProfileManager {
 		return currentProfile.getButtonDown(id);
 	}
 	
-	/// <summary>
-	/// This forwards to getButtonDown, not an up query, so it reports the press frame.
-	/// </summary>
 	public bool getButtonUp(string id){
-		return currentProfile.getButtonDown(id);
+		return currentProfile.getButtonUp(id);
 	}
 	
 	public void registerBinding(InputEntry entry){

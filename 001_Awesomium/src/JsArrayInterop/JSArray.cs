@@ -576,7 +576,7 @@ namespace Awesomium.Mono {
 
         void ResetZoom();
 
-        void GetZoomForHost(string host);
+        int GetZoomForHost(string host);
 
         /// <summary>
         /// Works with AddURLFilter and ClearAllURLFilters; the mode takes the URLFilteringMode

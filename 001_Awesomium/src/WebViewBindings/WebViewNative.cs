@@ -686,6 +686,12 @@ namespace WebViewBindings
 			AweWebViewChooseFile(instance, nativeFilePath.GetHandle());
 		}
 
+		public static int GetZoomForHost(IntPtr instance, string host)
+		{
+			NativeString nativeHost = new NativeString(host);
+			return AweWebViewGetZoomForHost(instance, nativeHost.GetHandle());
+		}
+
 		public static void AddUrlFilter(IntPtr instance, string filter)
 		{
 			NativeString nativeFilter = new NativeString(filter);

@@ -123,15 +123,12 @@ namespace JaltatoRetro
                             _filtersMethods.Add(method);
                         }
                     }
+                }
 
-                    //if changes Health Attribute, add Difficulty filter.
-                    if (def.attributeToChange== "Health")
-                    {
-                        _filtersMethods.Add(base.GetType().GetMethod("DifficultyFilter"));
-                    }
-
-
-
+                //if damages Health Attribute, add Difficulty filter.
+                if (def.attributeToChange== "Health" && _operation == "sub")
+                {
+                    _filtersMethods.Add(base.GetType().GetMethod("DifficultyFilter"));
                 }
             }
             _attached = true;
@@ -185,9 +182,9 @@ namespace JaltatoRetro
 
             float tentativeValue = attrVal;
             attrVal = Mathf.Clamp(attrVal, _attributeToModify.def.minFloatValue, _attributeToModify.def.maxFloatValue);
-            // The delta is taken before clamping, so a rollback reverses the full requested
-            // change. For example 80 + 50 clamped to 100 records 50, and rolling back gives 50.
-            _valueDelta += (tentativeValue - originalVal);
+            // The delta is taken after clamping, so a rollback reverses only what was applied.
+            // For example 80 + 50 clamped to 100 records 20, and rolling back gives 80.
+            _valueDelta += (attrVal - originalVal);
 
             #endregion
         

@@ -107,8 +107,7 @@ namespace JaltatoRetro
 		}	
 		public static GUI3DTextPrefab2D TextMiddleRight2D(float x,float y,float size,string msg)
 		{
-			// Named MiddleRight but uses the "DefaultTextCenterLeft2D" prefab.
-			return TextBase2D(x,y,size,msg,"DefaultTextCenterLeft2D");;
+			return TextBase2D(x,y,size,msg,"DefaultTextCenterRight2D");;
 		}
 		public static GUI3DTextPrefab2D TextBase2D(float x,float y,float size,string msg,string prefabName)
 		{

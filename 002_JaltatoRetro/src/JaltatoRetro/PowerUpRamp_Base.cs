@@ -75,9 +75,13 @@ namespace JaltatoRetro
 			}
 			else
 			{
-				// Zero means no level has been found since the last Reset, so an undefined count
-				// before then adds nothing. _lastNotEmptyLevelID is shared by all ramps, so the
-				// fallback looks up a level found for some ramp in this ramp's levelsByID.
+				// Zero means no level has been found since the last Reset or Deserialize, which
+				// keeps only the counts, so the highest level this ramp defines below the count
+				// is taken: the one its earlier pickups found. With none, nothing is added.
+				// _lastNotEmptyLevelID is shared by all ramps, so the fallback looks up a level
+				// found for some ramp in this ramp's levelsByID.
+				for(int level = count - 1; _lastNotEmptyLevelID == 0 && level > 0; level--)
+					if(rampDef.levelsByID.ContainsKey(level)) _lastNotEmptyLevelID = level;
 				if(_lastNotEmptyLevelID> 0 && rampDef.levelsByID.ContainsKey(_lastNotEmptyLevelID))
 				AddPowerUpLevels(rampDef.levelsByID[_lastNotEmptyLevelID]);
 			}
@@ -131,7 +135,7 @@ namespace JaltatoRetro
 		public void Deserialize(string str)
 		{
 			// Reset runs first, so a null or empty string clears every counter.
-			// _lastNotEmptyLevelID is not restored and stays 0.
+			// _lastNotEmptyLevelID stays 0 until AddRamp looks the level up again.
 			Reset();
 			if(string.IsNullOrEmpty(str))return;
 			string[] ss = str.Split(',');

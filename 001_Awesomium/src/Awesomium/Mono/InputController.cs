@@ -55,10 +55,10 @@ namespace Awesomium.Mono
         /// </summary>
         public void Restore()
         {
-            // With history present, this undoes exactly one change: status Keyboard, then
-            // Block(Mouse), gives Keyboard|Mouse, and Restore returns Keyboard. With an empty
-            // stack it sets Mouse | Keyboard instead of leaving the status unchanged.
-            m_status = m_history.Count > 0 ? m_history.Pop() : ViewInput.Mouse | ViewInput.Keyboard;
+            // This undoes exactly one change: status Keyboard, then Block(Mouse), gives
+            // Keyboard|Mouse, and Restore returns Keyboard. With an empty stack the status is left
+            // unchanged.
+            if (m_history.Count > 0) m_status = m_history.Pop();
         }
 
         /// <summary>
@@ -157,8 +157,7 @@ namespace Awesomium.Mono
 
         protected override void OnDispose()
         {
-            // Disposal undoes only the latest change, or sets MouseKeyboard when the stack is
-            // empty.
+            // Disposal undoes only the latest change, or nothing when the stack is empty.
             Restore();
         }
     }

@@ -1332,10 +1332,11 @@ namespace Awesomium.Unity {
         /// (zoom level may be linger after page is destroyed under specific circumstances).
         /// </summary>
         /// <param name="host">The host string.</param>
-        public void GetZoomForHost(string host)
+        /// <returns>The zoom percentage for the host.</returns>
+        public int GetZoomForHost(string host)
         {
             ValidateLive();
-            WebViewNative.ChooseFile(webview, host);
+            return WebViewNative.GetZoomForHost(webview, host);
         }
 
         /// <summary>
