@@ -180,7 +180,6 @@ namespace JaltatoRetro
 
             #region Checks
 
-            float tentativeValue = attrVal;
             attrVal = Mathf.Clamp(attrVal, _attributeToModify.def.minFloatValue, _attributeToModify.def.maxFloatValue);
             // The delta is taken after clamping, so a rollback reverses only what was applied.
             // For example 80 + 50 clamped to 100 records 20, and rolling back gives 80.
